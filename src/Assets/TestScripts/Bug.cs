@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class Bug : MonoBehaviour {
+
+	void Start ()
+	{
+		animation.Play("idle");
+		animation.wrapMode = WrapMode.Loop;
+	}
+	
+	void Update ()
+	{
+	
+	}
+}
