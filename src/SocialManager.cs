@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.SocialPlatforms;
-using UnityEngine.SocialPlatforms.GameCenter; 
 
 //声明游戏单例
 public class SocialManager : MonoBehaviour

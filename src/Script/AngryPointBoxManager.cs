@@ -62,7 +62,7 @@ public class AngryPointBoxManager : MonoBehaviour {
  	}
 	
 	void Update() {
-		if(PunchManager.Instance.m_collisionState != PunchManager.ECollisionState.eIdle && !m_isCatch) {				
+		if(PunchManager.Instance.m_collisionState != PunchManager.ECollisionState.eNone && !m_isCatch) {				
 			if(Input.GetMouseButton(0)) {
 				m_mousePos = Input.mousePosition;
 				if(m_backCamera.transform.position.y < 245f) {

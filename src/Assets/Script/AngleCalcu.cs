@@ -15,7 +15,7 @@ public class AngleCalcu : MonoBehaviour {
 	}
 	
 	void Update () {
-		if (PunchManager.Instance.m_collisionState == PunchManager.ECollisionState.eIdle) {
+		if (PunchManager.Instance.m_collisionState == PunchManager.ECollisionState.eNone) {
 			if (Input.GetMouseButtonDown(0)) {
 				m_angle = 20f;
 				m_startPosY = Input.mousePosition.y;

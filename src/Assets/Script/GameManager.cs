@@ -710,6 +710,16 @@ public class GameManager : MonoBehaviour {
     Drum,
     Rocket
   };
+
+  //캐릭터 (UISkin 순서)
+  public enum ECharMode : int {
+    GIANT_BABA,
+    ZOMBIE_BABA,
+    GOLEM_BABA,
+    SANTA_BABA,
+    GANG_BABA,
+    ROBOT_BABA
+  };
   #endregion
 
   //카메라 fullsize 조절을 위한 변수들

@@ -481,7 +481,7 @@ public class UIGame : MonoBehaviour {
 	void ClickDelegate(UIPopupState state)
 	{
 		SoundManager.Instance.PlayEffect(SoundManager.EEffect.UIClick);
-		if(state == UIPopupState.Submit)
+		if(state == UIPopupState.SUBMIT)
 		{
 			GameManager.Instance.isTutorialState = false;
 			GameManager.Instance.StartGame();

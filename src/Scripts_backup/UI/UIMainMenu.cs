@@ -128,7 +128,7 @@ public class UIMainMenu : MonoBehaviour {
 	void GameQuitDelegate(UIPopupState state)
 	{
 		SoundManager.Instance.PlayEffect(SoundManager.EEffect.UIClick);
-		if(state == UIPopupState.Submit)
+		if(state == UIPopupState.SUBMIT)
 		{
 			AndroidManager.Instance.AppExit();
 		}

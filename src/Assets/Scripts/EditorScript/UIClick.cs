@@ -1,4 +1,3 @@
-using Analytics;
 using UnityEngine;
 
 public class UIClick : MonoBehaviour {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using DataSave;
 using System.Collections.Generic;
 
 public class UIStore : MonoBehaviour {

@@ -9,7 +9,8 @@ public class PunchManager : MonoBehaviour {
 		eNone,
 		eCollision,
 		eSlow,
-		eFly
+		eFly,
+		eOprimize
 	}
 	
 	public GameObject m_dustEffectPivot;

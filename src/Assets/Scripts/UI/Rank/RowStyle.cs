@@ -65,7 +65,7 @@ public class AngryStateButtonClick : MonoBehaviour
 	{
 		SoundManager.Instance.PlayEffect(SoundManager.EEffect.UIClick);
 		
-		if(state == UIPopupState.Submit)
+		if(state == UIPopupState.SUBMIT)
 		{
 			DataManager.Instance.angryModeItemCount.Value += 1;
 			
@@ -79,7 +79,7 @@ public class AngryStateButtonClick : MonoBehaviour
 	{
 		SoundManager.Instance.PlayEffect(SoundManager.EEffect.UIClick);
 		
-		if(state == UIPopupState.Submit)
+		if(state == UIPopupState.SUBMIT)
 		{
 			GameObject.Find("AP Tap").GetComponent<UIToggle>().isChecked = true;
 		}

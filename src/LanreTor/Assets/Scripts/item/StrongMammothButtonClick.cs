@@ -57,7 +57,7 @@ public class StrongMammothButtonClick : MonoBehaviour {
 	//아이템 구매
 	void UpgradeClickDelegate(UIPopupState state){
 		SoundManager.Instance.PlayEffect(SoundManager.EEffect.UIClick);
-		if(state == UIPopupState.OK)
+		if(state == UIPopupState.SUBMIT)
 		{
 			++DataManager.Instance.mammothPowerUpItemCount.Value;
 			DataManager.Instance.haveRuby.Value -= GameManager.Instance.ItemPrices(1);
@@ -71,7 +71,7 @@ public class StrongMammothButtonClick : MonoBehaviour {
 	//P.A구매 처리
 	void GetPAClickDelegate(UIPopupState state){
 		SoundManager.Instance.PlayEffect(SoundManager.EEffect.UIClick);
-		if(state == UIPopupState.OK)
+		if(state == UIPopupState.SUBMIT)
 		{
 			GameObject.Find("AP Tap").GetComponent<UIToggle>().isChecked = true;
 		}

@@ -57,7 +57,7 @@ public class TimeMachineButtonClick : MonoBehaviour {
 	//타임머신 구매
 	void UpgradeClickDelegate(UIPopupState state){
 		SoundManager.Instance.PlayEffect(SoundManager.EEffect.UIClick);
-		if(state == UIPopupState.OK)
+		if(state == UIPopupState.SUBMIT)
 		{
 			++DataManager.Instance.timeMachineItemCount.Value;
 			DataManager.Instance.haveRuby.Value -= GameManager.Instance.ItemPrices(0);
@@ -71,7 +71,7 @@ public class TimeMachineButtonClick : MonoBehaviour {
 	//P.A구매 처리
 	void GetPAClickDelegate(UIPopupState state){
 		SoundManager.Instance.PlayEffect(SoundManager.EEffect.UIClick);
-		if(state == UIPopupState.OK)
+		if(state == UIPopupState.SUBMIT)
 		{
 			GameObject.Find("AP Tap").GetComponent<UIToggle>().isChecked = true;
 		}

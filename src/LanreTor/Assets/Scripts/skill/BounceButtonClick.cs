@@ -60,7 +60,7 @@ public class BounceButtonClick : MonoBehaviour {
 	//업그레이드
 	void UpgradeClickDelegate(UIPopupState state){
 		SoundManager.Instance.PlayEffect(SoundManager.EEffect.UIClick);
-		if(state == UIPopupState.OK)
+		if(state == UIPopupState.SUBMIT)
 		{
 			GameManager.Instance.BouncyLevelUp();
 		}
@@ -69,7 +69,7 @@ public class BounceButtonClick : MonoBehaviour {
 	//P.A구매 처리
 	void GetPAClickDelegate(UIPopupState state){
 		SoundManager.Instance.PlayEffect(SoundManager.EEffect.UIClick);
-		if(state == UIPopupState.OK)
+		if(state == UIPopupState.SUBMIT)
 		{
 			GameObject.Find("AP Tap").GetComponent<UIToggle>().isChecked = true;
 		}

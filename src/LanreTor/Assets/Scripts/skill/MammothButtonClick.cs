@@ -58,7 +58,7 @@ public class MammothButtonClick : MonoBehaviour {
 	//업그레이드
 	void UpgradeClickDelegate(UIPopupState state){
 		SoundManager.Instance.PlayEffect(SoundManager.EEffect.UIClick);
-		if(state == UIPopupState.OK)
+		if(state == UIPopupState.SUBMIT)
 		{
 			GameManager.Instance.MammothLevelUp();
 		}
@@ -67,7 +67,7 @@ public class MammothButtonClick : MonoBehaviour {
 	//P.A구매 처리
 	void GetPAClickDelegate(UIPopupState state){
 		SoundManager.Instance.PlayEffect(SoundManager.EEffect.UIClick);
-		if(state == UIPopupState.OK)
+		if(state == UIPopupState.SUBMIT)
 		{
 			GameObject.Find("AP Tap").GetComponent<UIToggle>().isChecked = true;
 		}

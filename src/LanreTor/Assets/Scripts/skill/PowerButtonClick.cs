@@ -59,7 +59,7 @@ public class PowerButtonClick : MonoBehaviour {
 	//업그레이드
 	void UpgradeClickDelegate(UIPopupState state){
 		SoundManager.Instance.PlayEffect(SoundManager.EEffect.UIClick);
-		if(state == UIPopupState.OK)
+		if(state == UIPopupState.SUBMIT)
 		{
 			GameManager.Instance.ForceLevelUp();
 		}
@@ -68,7 +68,7 @@ public class PowerButtonClick : MonoBehaviour {
 	//P.A구매 처리
 	void GetPAClickDelegate(UIPopupState state){
 		SoundManager.Instance.PlayEffect(SoundManager.EEffect.UIClick);
-		if(state == UIPopupState.OK)
+		if(state == UIPopupState.SUBMIT)
 		{
 			GameObject.Find("AP Tap").GetComponent<UIToggle>().isChecked = true;
 		}

@@ -1,0 +1,85 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+// Jobs 1, 2, 17 and 22: the start, the main menu, the saved game, the scene's own scripts.
+public class StartTests
+{
+	[Fact]
+	public void StartShowsTheOpeningThenTheMainMenuWithItsMeteor()
+	{
+		using GameRun run = new GameRun();
+		run.Run("wait 1");
+		Assert.True(GameRun.Active("UI Opening1"));
+		Assert.False(GameRun.Active("UI MainMenu"));
+
+		run.ToMainMenu();
+		Assert.False(GameRun.Active("UI Opening1"));
+		Assert.Contains("Start Button/Label: Start", run.Screen);
+		Assert.Equal(GameManager.EGameState.MainMenu, GameManager.Instance.m_gameState);
+		run.Run("wait 3");
+		Assert.Contains("SE-MeteoCreate", run.Log);
+	}
+
+	[Fact]
+	public void SoundToggleMutesAndTheNextStartIsStillMuted()
+	{
+		string prefs;
+		using (GameRun run = new GameRun().ToMainMenu()) {
+			prefs = run.PrefsFile;
+			run.Run("tap Sound Button", "wait 0.5");
+			Assert.False(SoundManager.Instance.bSoundOn);
+			Assert.Contains("Sound Button [x]", run.Screen);
+		}
+		using (GameRun again = new GameRun(prefs).ToMainMenu()) {
+			Assert.False(SoundManager.Instance.bSoundOn);
+			Assert.Contains("Sound Button [x]", again.Screen);
+			again.Run("tap Sound Button", "wait 0.5");
+			Assert.True(SoundManager.Instance.bSoundOn);
+			Assert.Contains("Sound Button [ ]", again.Screen);
+		}
+	}
+
+	[Fact]
+	public void EscapeAsksToQuitCancelStaysQuitEnds()
+	{
+		using GameRun run = new GameRun().ToMainMenu();
+		run.Run("key Escape", "wait 0.5");
+		Assert.Contains("Title: Quit", run.Screen);
+		run.Run("tap Cancel Button", "wait 0.5");
+		Assert.DoesNotContain("Title: Quit", run.Screen);
+		Assert.False(Host.QuitRequested);
+
+		run.Run("key Escape", "wait 0.5", "tap Submit Button", "wait 0.5");
+		Assert.True(Host.QuitRequested);
+	}
+
+	[Fact]
+	public void StartButtonLeadsToTheRankScreen()
+	{
+		using GameRun run = new GameRun().ToMainMenu();
+		run.Run("tap Start Button", "wait 2");
+		Assert.True(GameRun.Active("UI Rank"));
+		Assert.False(GameRun.Active("UI MainMenu"));
+	}
+
+	[Fact]
+	public void SavedValuesAreEncryptedAndReadBackInTheNextRun()
+	{
+		string prefs;
+		using (GameRun run = new GameRun().ToMainMenu()) {
+			prefs = run.PrefsFile;
+			DataManager.Instance.haveRuby.Value = 4321;
+			DataManager.Instance.powerSkillLevel.Value = 3;
+		}
+		string file = File.ReadAllText(prefs);
+		Assert.Contains("haveRuby", file);
+		Assert.DoesNotContain("4321", file);
+
+		using (GameRun again = new GameRun(prefs).ToMainMenu()) {
+			Assert.Equal(4321, DataManager.Instance.haveRuby.Value);
+			Assert.Equal(3, DataManager.Instance.powerSkillLevel.GetDisplayValue);
+		}
+	}
+}
