@@ -1,5 +1,5 @@
 // The Unity player's part of a run: the frames, the user's touches and keys, and what the screen shows.
-// One command a line (README): wait S, tap NAME, press [X Y], move X Y, release, key NAME, type TEXT, show, # ...
+// One command a line (README): wait S, tap NAME, press [X Y], move X Y, release, drag NAME DX DY, key NAME, type TEXT, show, # ...
 using System;
 using System.Globalization;
 using System.Linq;
@@ -45,6 +45,9 @@ public static class Player
 			case "release":
 				Host.SetFinger(false);
 				break;
+			case "drag":
+				Drag(rest);
+				break;
 			case "key":
 				Host.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), rest));
 				break;
@@ -88,6 +91,25 @@ public static class Player
 		Host.Step();
 	}
 
+	// a finger drag by DX DY on the active draggable list NAME (or an object inside it), as NGUI's camera drags it:
+	// held for one frame, then let go
+	public static void Drag(string args)
+	{
+		string[] words = args.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+		GameObject target = words.Length < 3 ? null : FindActive(string.Join(" ", words, 0, words.Length - 2));
+		UIDraggablePanel panel = null;
+		for (Transform t = target != null ? target.transform : null; t != null && panel == null; t = t.parent)
+			panel = t.GetComponent<UIDraggablePanel>();
+		if (panel == null) {
+			Debug.LogWarning("nothing to drag: " + args);
+			return;
+		}
+		panel.Drag(Point(words[words.Length - 2] + " " + words[words.Length - 1]));
+		Host.Step();
+		panel.Release();
+		Host.Step();
+	}
+
 	// the active object NAME, or the one whose path ends in NAME ("a/b")
 	public static GameObject FindActive(string name)
 	{
@@ -107,8 +129,32 @@ public static class Player
 			UIToggle toggle = go.GetComponent<UIToggle>();
 			if (toggle != null)
 				screen.AppendLine(Path(go) + " [" + (toggle.value ? "x" : " ") + "]");
+			if (Catchable(go))
+				screen.AppendLine("catch " + Path(go));
+			if (Incoming(go))
+				screen.AppendLine(string.Format(CultureInfo.InvariantCulture, "incoming {0} at x={1:0.0} y={2:0.0}", go.name, go.transform.position.x, go.transform.position.y));
 		}
 		return screen.ToString();
+	}
+
+	// an angry point or an item still to be caught, on the main camera's screen
+	static bool Catchable(GameObject go)
+	{
+		AngryPoint point = go.GetComponent<AngryPoint>();
+		AngryPointNormal normal = go.GetComponent<AngryPointNormal>();
+		Item item = go.GetComponent<Item>();
+		if (!(point != null && point.m_isLive || normal != null && normal.m_isLive || item != null && item.m_isLive))
+			return false;
+		Vector3 screen = Camera.main.WorldToScreenPoint(go.transform.position);
+		return screen.x >= 0f && screen.x <= Screen.width && screen.y >= 0f && screen.y <= Screen.height;
+	}
+
+	// a falling object or a boss on its way down to BABA's fist
+	public static bool Incoming(GameObject go)
+	{
+		FallingObject falling = go.GetComponent<FallingObject>();
+		Moon boss = go.GetComponent<Moon>();
+		return (falling != null && falling.m_isLive && !falling.m_isCollisionPunch || boss != null && boss.m_isLive) && go.animation.isPlaying;
 	}
 
 	public static string Path(GameObject go)

@@ -6,7 +6,7 @@ using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
 
-public static class Scene
+public static partial class Scene
 {
 	// BABA's fist and the guide line its punch angle is measured from
 	public static readonly Vector3 PunchPoint = new Vector3(3f, 5f, 0f);
@@ -16,9 +16,14 @@ public static class Scene
 	public const float ApproachTime = 3f;
 	static readonly Vector3 SkyPoint = new Vector3(33f, 35f, 0f);
 	static readonly Vector3 PastBabaPoint = new Vector3(-3f, -1f, 0f);
-	static readonly Vector3 LowSkyPoint = new Vector3(37f, 22f, 0f);
+	static readonly Vector3 LowSkyPoint = new Vector3(37f, 24f, 0f);
+	static readonly Vector3 LowPastBabaPoint = PunchPoint + (PunchPoint - LowSkyPoint) * (6f / 34f);
 
 	static GameObject cameras;
+
+	// Unity's "Ignore Raycast" layer: the falling objects and the angry-point boxes, so that a touch finds
+	// the angry points and items in front of them
+	const int IgnoreRaycast = 2;
 
 	// builds the scene; the settings come from the environment (RANK_SERVER_URL)
 	public static void Build()
@@ -188,7 +193,7 @@ public static class Scene
 		Clips(main, ("CameraAni", 0.5f), ("CameraMoonAni", 2f));
 
 		Obj("Front Camera", root, 10f, 12f, -40f).AddComponent<Camera>();
-		GameObject back = Obj("Back Camera", root, 10f, 12f, 50f);
+		GameObject back = Obj("Back Camera", root, 10f, 12f, -50f);
 		back.AddComponent<Camera>();
 		Clips(back, ("BackCameraAni", 0.5f));
 
@@ -267,10 +272,11 @@ public static class Scene
 	{
 		GameObject go = Obj(name, world, -40f, 50f, 0f);
 		go.tag = "Roket";
+		go.layer = IgnoreRaycast;
 		Body(go, true);
-		Box(go, new Vector3(1f, 1f, 1f), false);
+		Box(go, new Vector3(3f, 3f, 3f), false);
 		MovingClip(go, clip + "1", SkyPoint, PastBabaPoint, ApproachTime);
-		MovingClip(go, clip + "2", LowSkyPoint, PastBabaPoint, ApproachTime);
+		MovingClip(go, clip + "2", LowSkyPoint, LowPastBabaPoint, ApproachTime);
 		FallingObject falling = go.AddComponent<FallingObject>();
 		falling.m_childObject = Visual(name.Replace(" Parent", ""), go);
 		falling.m_particle = particle == "Bat" ? Obj(particle, go) : Particle(particle, go);
@@ -298,7 +304,7 @@ public static class Scene
 		return Prefab(name, go => {
 			go.tag = tag;
 			Body(go, false);
-			Box(go, new Vector3(2f, 2f, 60f), true);
+			Box(go, new Vector3(2f, 2f, 2f), true);
 			Visual("ap", go);
 			go.AddComponent(script);
 		});
@@ -316,8 +322,9 @@ public static class Scene
 	{
 		return Prefab(name, go => {
 			go.tag = tag;
+			go.layer = IgnoreRaycast;
 			Body(go, false, false);
-			Box(go, new Vector3(3f, 3f, 60f), true);
+			Box(go, new Vector3(4f, 4f, 2f), true);
 			GameObject child = Obj(name + " Model", go);
 			Clips(child, ("idle", 1f), ("attack", 0.5f));
 			Visual("Box001", child);
@@ -402,7 +409,7 @@ public static class Scene
 		MammothManager mammoth = Obj("MammothManager", managers).AddComponent<MammothManager>();
 		mammoth.m_mammothPrefeb = Prefab("Mammoth", go => {
 			go.tag = "Mammoth";
-			Box(go, new Vector3(6f, 6f, 60f), true);
+			Box(go, new Vector3(6f, 6f, 6f), true);
 			Clips(go, ("go", 0.5f));
 			Visual("Box001", go);
 			go.AddComponent<Mammoth>();
@@ -419,17 +426,18 @@ public static class Scene
 		boxes.m_backCamera = falling.m_backCamera;
 		boxes.m_angryPoints = new GameObject[10];
 		for (int i = 0; i < boxes.m_angryPoints.Length; i++)
-			boxes.m_angryPoints[i] = ReleasedPoint("AngryPoint", "ap", worldRoot);
+			boxes.m_angryPoints[i] = ReleasedPoint("AngryPoint " + (i + 1), "ap", worldRoot);
+		// candies keep their name (AngryPoint counts them by it): each has a holder to tell them apart
 		boxes.m_candys = new GameObject[3];
 		for (int i = 0; i < boxes.m_candys.Length; i++)
-			boxes.m_candys[i] = ReleasedPoint("Candy", "Candy", worldRoot);
+			boxes.m_candys[i] = ReleasedPoint("Candy", "Candy", Obj("Candy " + (i + 1), worldRoot));
 		boxes.m_bonusRubyPrefebs = new[] { Prefab("Bonus Ruby", go => {
 			go.transform.position = new Vector3(300f, 250f, 0f);
 			for (int i = 0; i < 5; i++) {
-				GameObject point = Obj("Bonus AngryPoint", go, i * 4f, 0f, 0f);
+				GameObject point = Obj("Bonus AngryPoint " + (i + 1), go, i * 4f, 0f, 0f);
 				point.tag = "AngryPointNormal";
 				Body(point, true);
-				Box(point, new Vector3(2f, 2f, 200f), true);
+				Box(point, new Vector3(2f, 2f, 2f), true);
 				point.AddComponent<AngryPointNormal>();
 			}
 		}) };
@@ -469,7 +477,7 @@ public static class Scene
 		return Prefab(name, go => {
 			go.tag = tag;
 			Body(go, false);
-			Box(go, new Vector3(2f, 2f, 60f), true);
+			Box(go, new Vector3(2f, 2f, 2f), true);
 			Visual("item", go);
 			go.AddComponent<Item>();
 		});
@@ -480,7 +488,7 @@ public static class Scene
 		GameObject go = Obj(name, parent, -100f, -100f, 0f);
 		go.tag = "AngryPointRelese";
 		Body(go, false);
-		Box(go, new Vector3(2f, 2f, 60f), true);
+		Box(go, new Vector3(2f, 2f, 2f), true);
 		Visual(child, go);
 		go.AddComponent<AngryPoint>();
 		return go;
@@ -641,231 +649,6 @@ public static class Scene
 		over.m_bestDistance = Label("Best Distance", go);
 		over.m_angryPoint = Label("Angry Point", go);
 		Button("Game Over Button", go, go, "OkButtonClick", "Ok");
-	}
-
-	static void Store(GameObject go)
-	{
-		Tweened<TweenPosition>(go, 0.5f);
-		UIStore store = go.AddComponent<UIStore>();
-		store.m_angryPoint = Label("Ruby Count", go);
-		store.rankLabel = Label("Rank Label", go);
-		store.startLabel = Label("Start Label", go);
-		Button("Start Button", go, go, "StartButtonClick");
-		Button("Tutorial Button", go, go, "TutorialButtonClick", "Tutorial");
-		Button("Back Button", go, go, "MainButtonClick", "Back");
-		GameObject toast = Obj("Toast On Button", go);
-		Obj("Toast On Text Ko", toast);
-		Obj("Toast On Text En", toast);
-		Set(store, "_toastOnButton", toast);
-		GameObject lucky = Obj("Lucky Inapp Popup", go);
-		Set(store, "_luckyInappPopup", lucky);
-
-		string[] tabs = { "Skill Tap", "Item Tap", "Skin Tap", "Acheive Tap", "Stats Tap", "AP Tap" };
-		string[] panels = { "Skill Panel", "Item Panel", "Skin Panel", "Acheive Panel", "Stats Panel", "AP Panel" };
-		store.m_taps = new GameObject[tabs.Length];
-		store.m_panels = new GameObject[panels.Length];
-		for (int i = 0; i < tabs.Length; i++) {
-			store.m_panels[i] = Obj(panels[i], go);
-			UIToggle tab = Toggle(tabs[i], go, 1, null, null);
-			Label("Label", tab.gameObject);
-			UIToggledObjects shows = tab.gameObject.AddComponent<UIToggledObjects>();
-			shows.activate = new List<GameObject> { store.m_panels[i] };
-			store.m_taps[i] = tab.gameObject;
-		}
-
-		SkillPanel(store.m_panels[0]);
-		ItemPanel(store.m_panels[1]);
-		SkinPanel(store.m_panels[2]);
-		AcheivePanel(store.m_panels[3], store.m_taps[3]);
-		StatsPanel(store.m_panels[4], store.m_taps[4]);
-		ApPanel(store.m_panels[5], store.m_taps[5], go, store, lucky);
-	}
-
-	static void SkillPanel(GameObject panel)
-	{
-		UISkill skill = panel.AddComponent<UISkill>();
-		string[] names = { "Power Skill", "Bounce Skill", "More AP Skill", "Mammoth Skill" };
-		Type[] clicks = { typeof(PowerButtonClick), typeof(BounceButtonClick), typeof(MoreAPButtonClick), typeof(MammothButtonClick) };
-		skill.skills = new GameObject[names.Length];
-		for (int i = 0; i < names.Length; i++) {
-			GameObject go = Obj(names[i], panel);
-			go.AddComponent<UISprite>();
-			go.AddComponent(clicks[i]);
-			Label("Name", go);
-			Label("Level Text", go);
-			Label("Cost Price", go);
-			Obj("AP Sprite", go).AddComponent<UISprite>();
-			skill.skills[i] = go;
-		}
-	}
-
-	static void ItemPanel(GameObject panel)
-	{
-		// UIItem hides its panel when it wakes: the store's item tab shows it again
-		UIItem item = panel.AddComponent<UIItem>();
-		string[] names = { "Time Machine Item", "Strong Mammoth Item", "Angry State Item" };
-		Type[] clicks = { typeof(TimeMachineButtonClick), typeof(StrongMammothButtonClick), typeof(AngryStateButtonClick) };
-		item.m_items = new GameObject[names.Length];
-		for (int i = 0; i < names.Length; i++) {
-			GameObject go = Obj(names[i], panel);
-			go.AddComponent<UISprite>();
-			go.AddComponent(clicks[i]);
-			Label("Name", go);
-			Label("Count", go);
-			Label("Cost Price", go);
-			item.m_items[i] = go;
-		}
-	}
-
-	static void SkinPanel(GameObject panel)
-	{
-		UISkin skin = panel.AddComponent<UISkin>();
-		GameObject popupPos = GameObject.Find("Popup Pos") ?? Find(panel.transform.root.gameObject, "Popup Pos");
-		skin.m_popupPos = popupPos;
-		string[] names = { "Giant", "Zombie", "Golem", "Santa", "Gang", "Robot" };
-		Type[] clicks = { typeof(GiantBABACheckboxClick), typeof(ZombieBABACheckboxClick), typeof(GolemBABACheckboxClik),
-			typeof(SantaBABACheckboxClick), typeof(GangBABACheckboxClick), typeof(RobotBABACheckboxClick) };
-		string[] buys = { "OnClickGientBABA", "OnClickZombieBABA", "OnClickGolemBABA", "OnClickSantaBABA", "OnClickGangBABA", "OnClickRobotBABA" };
-		skin.m_skins = new GameObject[names.Length];
-		for (int i = 0; i < names.Length; i++) {
-			GameObject go = Obj(names[i] + " BABA Card", panel);
-			go.AddComponent<UISprite>();
-			go.AddComponent<UIToggle>().group = 2;
-			Set(go.AddComponent(clicks[i]), "m_popupPos", popupPos);
-			Label("Name", go);
-			Label("Level Label", go);
-			Obj("Unlock", go).AddComponent<UISprite>();
-			GameObject buy = Button(names[i] + " Buy Button", go, panel, buys[i]);
-			buy.name = "Buy Button";
-			Label("Cost Price", buy);
-			Label("Stats Label", go);
-			skin.m_skins[i] = go;
-		}
-	}
-
-	static void AcheivePanel(GameObject panel, GameObject tab)
-	{
-		UIAcheive acheive = panel.AddComponent<UIAcheive>();
-		GameObject list = Obj("Acheive List", panel);
-		for (int i = 0; i < 30; i++) {
-			GameObject row = Obj("Acheive " + i, list);
-			Obj("Acheive Sprite", row).AddComponent<UISprite>();
-			Label("Acheive Label", row);
-			Label("Acheive Count Label", row);
-		}
-		Set(acheive, "_acheiveUIParent", list.transform);
-		Set(acheive, "_bonuseLabel", Label("Bonus Label", panel));
-		UIButtonMessage message = tab.AddComponent<UIButtonMessage>();
-		message.target = panel;
-		message.functionName = "Initalize";
-	}
-
-	static void StatsPanel(GameObject panel, GameObject tab)
-	{
-		UIStats stats = panel.AddComponent<UIStats>();
-		string[] names = { "Cumulative Dist", "Longest Dist", "Most AP" };
-		stats.stats = new GameObject[names.Length];
-		for (int i = 0; i < names.Length; i++) {
-			stats.stats[i] = Obj(names[i], panel);
-			Label("Name Label", stats.stats[i]);
-			Label("Count Label", stats.stats[i]);
-		}
-		stats.gameCenter = Obj("Game Center", panel);
-		stats.facebookLank = Obj("Facebook Lank", panel);
-		stats.facebookFeed = Obj("Facebook Feed", panel);
-		stats.facebookRequest = Obj("Facebook Request", panel);
-		UIButtonMessage message = tab.AddComponent<UIButtonMessage>();
-		message.target = panel;
-		message.functionName = "StatTapClick";
-
-		GameObject quests = Obj("Quest List", panel);
-		for (int i = 0; i < 30; i++) {
-			GameObject row = Obj("Quest" + i, quests);
-			Obj("check", row).AddComponent<UIToggle>().group = 0;
-			Label("Label", row);
-		}
-		panel.AddComponent<UIQuest>().questParent = quests;
-	}
-
-	static void ApPanel(GameObject panel, GameObject tab, GameObject storeObject, UIStore store, GameObject lucky)
-	{
-		UIAngryPoint ap = panel.AddComponent<UIAngryPoint>();
-		string[] buttons = { "InApp001Click", "InApp002Click", "InApp003Click", "InApp004Click", "InApp005Click" };
-		store.m_inappPurchases = new GameObject[buttons.Length + 1];
-		for (int i = 0; i < buttons.Length; i++)
-			store.m_inappPurchases[i] = Button("InApp " + (i + 1) + " Button", panel, panel, buttons[i]);
-		store.m_inappPurchases[buttons.Length] = Button("InApp 777 Button", lucky, panel, "InApp777Click");
-		UIButtonMessage message = tab.AddComponent<UIButtonMessage>();
-		message.target = storeObject;
-		message.functionName = "RubyTapClick";
-	}
-
-	static void Rank(GameObject go)
-	{
-		Tweened<TweenPosition>(go, 0.5f);
-		UIRankPanelManager rank = go.AddComponent<UIRankPanelManager>();
-		rank._titleLabel = Label("Title", go);
-		rank._readyLabel = Label("Ready Label", go);
-		Button("Ready Button", go, go, "ReadyButtonClick");
-		Button("Tutorial Button", go, go, "TutorialButtonClick", "Tutorial");
-		Button("Main Button", go, go, "MainButtonClick", "Back");
-		Button("Prize List Button", go, go, "OnClickPrizeList");
-
-		GameObject nameInput = Obj("Name Input", go);
-		GameObject input = Obj("Input", nameInput);
-		input.AddComponent<UIInput>().label = Label("Input Label", input);
-		Button("Register Button", nameInput, go, "OnClickNameInputResterButton");
-		Set(rank, "_nameInputObject", nameInput);
-		Set(rank, "_explanLabel", Label("Explan Label", nameInput));
-		Set(rank, "_noInternet", Localized("No Internet", go, "NoInternet").gameObject);
-
-		GameObject prize = Obj("Prize List", go);
-		UIPrizeList prizeList = prize.AddComponent<UIPrizeList>();
-		Set(prizeList, "_uiRankPanelManager", rank);
-		Set(prizeList, "_sumDistanceRankLabel", Label("Sum Distance Rank", prize));
-		Set(prizeList, "_distanceRankLabel", Label("Distance Rank", prize));
-		Set(prizeList, "_sumDistancePrizeLabel", Label("Sum Distance Prize", prize));
-		Set(prizeList, "_distancePrizeLabel", Label("Distance Prize", prize));
-		GameObject ok = Button("Prize Ok Button", prize, prize, "OnClickOKButton");
-		Set(prizeList, "_okButtonLabel", Label("Label", ok));
-		Set(rank, "_prizeList", prize);
-
-		GameObject eventPrize = Hidden(Obj("Event Prize", go));
-		Set(rank, "_eventPrize", eventPrize);
-		Set(rank, "_eventPrizeLabel", Label("Event Prize Label", eventPrize));
-		GameObject toast = Obj("Toast On Button", go);
-		Obj("Toast On Text Ko", toast);
-		Obj("Toast On Text En", toast);
-		Set(rank, "_toastOnButton", toast);
-
-		Host.RegisterResource("NGUI UI/Prefeb/Rank Panel Manager", Prefab("Rank Panel Manager", RankPanel));
-		Host.RegisterResource("NGUI UI/Prefeb/Lank User1", Prefab("Lank User1", user => {
-			LankUser lank = user.AddComponent<LankUser>();
-			lank.m_lank = Label("Rank", user);
-			lank.m_name = Label("Name", user);
-			lank.m_score = Label("Score", user);
-			Obj("Sprite (bar1)", user).AddComponent<UISprite>();
-		}));
-	}
-
-	static void RankPanel(GameObject go)
-	{
-		RankPanelManager panel = go.AddComponent<RankPanelManager>();
-		panel._sumDistanceRankLabel = Label("Sum Distance Rank", go);
-		panel._sumDistanceScoreLabel = Label("Sum Distance Score", go);
-		panel._distacneRankLabel = Label("Distance Rank", go);
-		panel._distanceScoreLabel = Label("Distance Score", go);
-		panel._remainingTimeLabel = Label("Remaining Time", go);
-		Set(panel, "_sumDistanceRankToggle", Toggle("Sum Distance Toggle", go, 3, go, "OnClickSumDistanceRankToggle"));
-		Set(panel, "_hightDistanceRankToggle", Toggle("Best Distance Toggle", go, 3, go, "OnClickHightDistancRankToggle"));
-		Button("My Rank Button", go, go, "OnClickMyRankButton");
-		Button("Top Rank Button", go, go, "OnClickTopRankButton");
-		Button("Close Button", go, go, "CloseButtonClick");
-		GameObject left = Obj("Rank Left", go);
-		GameObject grid = Obj("Lank Grid Panel", left);
-		grid.AddComponent<UIPanel>();
-		grid.AddComponent<UIDraggablePanel>();
-		Obj("Lank User Grid", grid);
 	}
 
 	#endregion

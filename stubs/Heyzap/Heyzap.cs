@@ -6,8 +6,10 @@ public static class HeyzapAds
 {
 	public const int FLAG_DISABLE_AUTOMATIC_FETCHING = 1;
 
+	// A new session: nothing fetched yet.
 	public static void start(string publisherId, int flags)
 	{
+		HZIncentivizedAd.Clear();
 		Debug.Log("[heyzap] start (flags " + flags + ")");
 	}
 }
@@ -49,6 +51,11 @@ public static class HZIncentivizedAd
 		Tell("show", tag);
 		Tell("incentivized_result_complete", tag);
 		Tell("hide", tag);
+	}
+
+	internal static void Clear()
+	{
+		sFetched.Clear();
 	}
 
 	static void Tell(string state, string tag)

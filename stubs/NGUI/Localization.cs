@@ -12,6 +12,7 @@ public class Localization
 	internal static int version;
 
 	string mLanguage;
+	bool mLoaded;   // the language's text file was found
 	readonly Dictionary<string, string> mDictionary = new Dictionary<string, string>();
 
 	public static Localization instance
@@ -33,7 +34,7 @@ public class Localization
 		}
 		set
 		{
-			if (mLanguage != value) Load(value);
+			if (mLanguage != value || !mLoaded) Load(value);
 		}
 	}
 
@@ -49,6 +50,7 @@ public class Localization
 	{
 		mLanguage = language;
 		mDictionary.Clear();
+		mLoaded = false;
 		version++;
 
 		TextAsset asset = string.IsNullOrEmpty(language) ? null : Resources.Load(language) as TextAsset;
@@ -58,7 +60,8 @@ public class Localization
 			return;
 		}
 
-		foreach (string raw in asset.text.Split('\n'))
+		mLoaded = true;
+		foreach (string raw in asset.text.TrimStart((char)0xFEFF).Split('\n'))
 		{
 			string line = raw.Trim();
 			if (line.Length == 0 || line.StartsWith("//")) continue;

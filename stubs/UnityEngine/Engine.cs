@@ -573,7 +573,7 @@ namespace UnityEngine
             float best = float.PositiveInfinity;
             foreach (var g in objects)
             {
-                if (g.destroyed || !g.wasActive) continue;
+                if (g.destroyed || !g.wasActive || g.layer == 2) continue;   // layer 2: Ignore Raycast
                 foreach (var c in g.components)
                 {
                     if (!(c is Collider col) || !col.enabled) continue;

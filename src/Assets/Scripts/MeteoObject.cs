@@ -373,7 +373,7 @@ public class FallingObject : MonoBehaviour {
 		else {
 			m_particle.GetComponent<ParticleEmitter>().emit = false;
 		}
-		if(gameManager.m_gameState == GameManager.EGameState.Start) {
+		if(gameManager.m_gameState == GameManager.EGameState.Start && GameManager.Instance.lifeCount.Value > 0) {
 			FallingObjectManager.Instance.SendMessage("CreateMeteo");
 		}
 		else if(GameManager.Instance.lifeCount.Value <= 0) {

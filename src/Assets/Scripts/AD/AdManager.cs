@@ -14,11 +14,6 @@ public class AdManager : MonoBehaviour {
 
     public static void HideBannerAd()
     {
-        if (DataManager.Instance.InAppADFree == 1)
-        {
-            return;
-        }
-
         AdmobManager.HideBannerAd();
     }
 

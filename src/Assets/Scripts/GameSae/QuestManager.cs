@@ -116,7 +116,7 @@ public class QuestManager : MonoBehaviour {
 
 		switch (a_quest.attribute) {
 			case "DistanceQuestNew1":
-				return gameManager.distance.Value >= a_quest.amount;
+				return gameManager.highDistance.Value >= a_quest.amount;
 			case "SumDistanceQuestNew1":
 				return gameManager.sumDistance.Value >= a_quest.amount;
 			case "GetRubyQuestNew1":

@@ -71,7 +71,7 @@ public class AngryStateButtonClick : MonoBehaviour
 			
 			DataManager.Instance.haveRuby.Value -= GameManager.Instance.ItemPrices(2);
 			
-			FiveRocksUnity.FiveRocks.TrackEvent("Economy", "UseRuby", "Item", "AngryState", "ruby", GameManager.Instance.ItemPrices(2), null, 0, null, 0);
+			FiveRocksUnity.FiveRocks.TrackEvent("Economy", "UseRuby", "Item", "AngryState", "ruby", -GameManager.Instance.ItemPrices(2), null, 0, null, 0);
 		}
 	}
 	

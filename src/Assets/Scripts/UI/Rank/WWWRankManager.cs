@@ -118,9 +118,12 @@ public class WWWRankManager : MonoBehaviour {
 
 		_responseData = JSONNode.Parse(_www.text);
 
-		//아이디 없음, 이름 중복
-		if (a_failed != null && !_responseData["result"].AsBool) {
-			a_failed();
+		//아이디 없음, 이름 중복 (실패 콜백이 없으면 false)
+		if (_responseData["result"] != null && !_responseData["result"].AsBool) {
+			if (a_failed != null)
+				a_failed();
+			else if (a_complete != null)
+				a_complete(false);
 			yield break;
 		}
 

@@ -73,11 +73,11 @@ public class ZombieBABACheckboxClick : MonoBehaviour {
 			
 			DataManager.Instance.haveRuby.Value -= GameManager.Instance.CharUnLockPrices(charMode, DataManager.Instance.GetSkinUnlock(charMode));
 			
-			DataManager.Instance.SetSkinUnlock(charMode, 1);
-			
 			FiveRocks.TrackEvent( "Economy", "UseRuby", 
 			                     "Character", "Zombie", "ruby"
 			                     , -GameManager.Instance.CharUnLockPrices (charMode, DataManager.Instance.GetSkinUnlock(charMode)));
+			
+			DataManager.Instance.SetSkinUnlock(charMode, 1);
 			
 			GameObject.Find("Skin Panel").GetComponent<UISkin>().SaveSkinUnlockState();
 			
