@@ -116,7 +116,7 @@ public static class Player
 		return Host.SceneObjects().FirstOrDefault(go => go.activeInHierarchy && (go.name == name || Path(go).EndsWith("/" + name)));
 	}
 
-	// every active label's path and text, every active toggle's value, the catchable objects on screen
+	// every active label's path and text, every active toggle's value, what comes and what can be caught, the GUI labels
 	public static string Show()
 	{
 		StringBuilder screen = new StringBuilder();
@@ -134,6 +134,8 @@ public static class Player
 			if (Incoming(go))
 				screen.AppendLine(string.Format(CultureInfo.InvariantCulture, "incoming {0} at x={1:0.0} y={2:0.0}", go.name, go.transform.position.x, go.transform.position.y));
 		}
+		foreach (string label in Host.GuiLabels)
+			screen.AppendLine("GUI: " + label);
 		return screen.ToString();
 	}
 

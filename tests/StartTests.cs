@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using UnityEngine;
+using Object = UnityEngine.Object;
 using Xunit;
 
 // Jobs 1, 2, 17 and 22: the start, the main menu, the saved game, the scene's own scripts.
@@ -81,5 +82,63 @@ public class StartTests
 			Assert.Equal(4321, DataManager.Instance.haveRuby.Value);
 			Assert.Equal(3, DataManager.Instance.powerSkillLevel.GetDisplayValue);
 		}
+	}
+
+	[Fact]
+	public void SceneScriptsRunOnTheirOwn()
+	{
+		using GameRun run = new GameRun().ToMainMenu();
+		// FpsPrint draws the frame rate
+		Assert.Matches(@"GUI: FPS: (59\.9|60)", run.Screen);
+		// Bug idles, MoonMove drifts the moon to the left
+		Assert.True(GameObject.Find("Bug").animation.IsPlaying("idle"));
+		Assert.True(GameObject.Find("Moon Back").transform.position.x < -30f);
+		// AngleCalcu: dragging up raises the angle
+		run.Run("press 640 360", "wait 0.1", "move 640 400", "wait 0.1", "release", "wait 0.1");
+		Assert.Equal(26f, GameObject.Find("GideLine").GetComponent<AngleCalcu>().m_angle, 3);
+		// UIClick on a button plays the click besides the button's own
+		int clicks = Count(run.Log, "SE-UIClick");
+		run.Run("tap Start Button", "wait 0.1");
+		Assert.Equal(clicks + 2, Count(run.Log, "SE-UIClick"));
+		// ParticleManager shows the angry background
+		ParticleManager.Instance.EmitBG(ParticleManager.EParticle.BGAngry);
+		Assert.True(ParticleManager.Instance.m_bgAngry.renderer.enabled);
+		ParticleManager.Instance.DisEmitBG(ParticleManager.EParticle.BGAngry);
+		Assert.False(ParticleManager.Instance.m_bgAngry.renderer.enabled);
+		// the star and angry-point effects remove themselves when their clip ends
+		GameObject star = (GameObject)Object.Instantiate(ParticleManager.Instance.m_starEffectPrefeb);
+		GameObject fast = (GameObject)Object.Instantiate(ParticleManager.Instance.m_starEffectPrefeb);
+		star.GetComponent<StarEffect>().NormalEffect();
+		fast.GetComponent<StarEffect>().FastEffect();
+		run.Run("wait 0.1");
+		Assert.True(fast == null);
+		Assert.False(star == null);
+		run.Run("wait 0.6");
+		Assert.True(star == null);
+	}
+
+	static int Count(string text, string word) => (text.Length - text.Replace(word, "").Length) / word.Length;
+
+	[Fact]
+	public void ProtectedValuesRoundTripAndOnlyTheCipherLandsInPlayerPrefs()
+	{
+		using GameRun run = new GameRun().ToMainMenu();
+		ProtectType value = new ProtectType(77);
+		value.Value += 5;
+		Assert.Equal(82, value.Value);
+		Assert.Equal(82, value.GetDisplayValue);
+
+		ProtectTypeSave saved = new ProtectTypeSave("testValue");
+		Assert.Equal(0, saved.Value);
+		saved.Value = 1234;
+		string cipher = PlayerPrefs.GetString("testValue");
+		Assert.NotEqual("1234", cipher);
+		AESCipher.Instance.Init(DataManager.Instance.ProtectTypeSaveKey, DataManager.Instance.ProtectTypeSaveKey);
+		Assert.Equal("1234", AESCipher.Instance.Decrypt(cipher));
+		Assert.Equal(1234, new ProtectTypeSave("testValue").Value);
+
+		// another key does not read it
+		AESCipher.Instance.Init("0123456789abcdef", "0123456789abcdef");
+		Assert.ThrowsAny<System.Exception>(() => int.Parse(AESCipher.Instance.Decrypt(cipher)));
 	}
 }

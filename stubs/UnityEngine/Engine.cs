@@ -621,6 +621,7 @@ namespace UnityEngine
                     foreach (var c in g.components.ToArray())
                         if (c is Animation a && a.enabled && !a.destroyed) a.Advance(Time.deltaTime);
             ForEachBehaviour("LateUpdate");
+            GUI.labels.Clear();
             ForEachBehaviour("OnGUI");
             DestroyPhase();
         }

@@ -13,6 +13,7 @@
 //     Host.ResourcesFolder                    folder of text resources: Resources.Load("English") reads English.txt there
 //                                             (default: <program folder>/Assets/Resources).
 //     Host.SceneObjects()                     the live scene GameObjects (active or not), in creation order.
+//     Host.GuiLabels                          the texts GUI.Label drew in the last frame's OnGUI.
 //     Host.CreateClip(name, length)           a placeholder AnimationClip; add it with animation.AddClip(clip, name).
 //     Host.CreateMovingClip(name, length, from, to)   one that moves its object in a straight line (world points).
 //     Host.CreateAudioClip(name, length)      a placeholder AudioClip.
@@ -87,6 +88,8 @@ namespace UnityEngine
         }
 
         public static void RegisterResource(string path, Object asset) => Resources.Register(path, asset);
+
+        public static IReadOnlyList<string> GuiLabels => GUI.labels;
 
         public static List<GameObject> SceneObjects()
         {

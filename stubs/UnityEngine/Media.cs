@@ -108,6 +108,8 @@ namespace UnityEngine
     /// <summary>Immediate-mode GUI: draws nothing here.</summary>
     public static class GUI
     {
-        public static void Label(Rect position, string text) { }
+        // the labels drawn by this frame's OnGUI, for the host's screen
+        internal static readonly System.Collections.Generic.List<string> labels = new System.Collections.Generic.List<string>();
+        public static void Label(Rect position, string text) { labels.Add(text); }
     }
 }
