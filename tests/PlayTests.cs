@@ -308,4 +308,31 @@ public class PlayTests
 		// angry: the gauges count to 110
 		Assert.True(GameManager.Instance.timingCount > 90);
 	}
+
+	[Fact]
+	public void HigherPowerBringsOtherObjectsAndSlantedApproaches()
+	{
+		GameRun run = new GameRun().ToMainMenu();
+		using (run) {
+			DataManager.Instance.powerSkillLevel.Value = 6;
+			DataManager.Instance.gamePlayCount.Value = 1;
+			run.Run("tap Start Button", "wait 2", "tap Ready Button", "wait 2", "tap Start Button");
+			bool otherObject = false, slanted = false;
+			for (int i = 0; i < 3; i++) {
+				Wait(() => Incoming() != null);
+				GameObject incoming = Incoming();
+				otherObject |= incoming.name != "Meteo Parent";
+				bool low = incoming.GetComponent<FallingObject>().m_meteoAnimationName.EndsWith("2");
+				PunchAt(run, Perfect);
+				// the lower approach meets the fist at a worse angle: no perfect hit even well timed
+				if (low) {
+					slanted = true;
+					Assert.True(GameManager.Instance.angleCount < 100);
+					Assert.False(GameManager.Instance.m_isPerfectHit);
+				}
+				UntilNext(run);
+			}
+			Assert.True(otherObject && slanted);
+		}
+	}
 }
