@@ -10,11 +10,13 @@ public class PlayTests
 	// clip) lasts 0.5 s, so letting go when it is at x = 10.5 meets it late in the punch: a perfect hit
 	const float Perfect = 10.5f, Early = 7.9f;
 
-	static GameRun ToGame(bool tutorialDone = true)
+	// the game, from the main menu through the rank screen and the store; before: what is saved by then
+	static GameRun ToGame(bool tutorialDone = true, Action before = null)
 	{
 		GameRun run = new GameRun().ToMainMenu();
 		if (tutorialDone)
 			DataManager.Instance.gamePlayCount.Value = 1;
+		before?.Invoke();
 		run.Run("tap Start Button", "wait 2", "tap Ready Button", "wait 2", "tap Start Button");
 		Wait(() => GameManager.Instance.m_gameState == (tutorialDone ? GameManager.EGameState.Start : GameManager.EGameState.Tutorial), 3f);
 		Assert.True(GameRun.Active("UI Game"));
@@ -280,18 +282,15 @@ public class PlayTests
 	[Fact]
 	public void PunchForceComesFromThePowerLevelAndTheCharacter()
 	{
-		GameRun run = new GameRun().ToMainMenu();
-		using (run) {
-			DataManager.Instance.gamePlayCount.Value = 1;
-			DataManager.Instance.powerSkillLevel.Value = 2;
-			DataManager.Instance.curCharMode.Value = 4;
-			DataManager.Instance.SetSkinUnlock(4, 3);
-			PlayerPrefs.SetString("SkinUnlock", "0,0,0,0,3,0");
-			GameManager.Instance.StartGame();
-			// level 2 x 6 + Gang BABA 120 + (unlock level 3 - 1) x 6
-			Assert.Equal(2 * 6 + 120 + 2 * 6, GameManager.Instance.m_punchForce);
-			Assert.Equal(2 * 9 + 20, GameManager.Instance.m_maxAngryGuage);
-		}
+		using GameRun run = new GameRun().ToMainMenu();
+		DataManager.Instance.gamePlayCount.Value = 1;
+		DataManager.Instance.powerSkillLevel.Value = 2;
+		DataManager.Instance.curCharMode.Value = 4;
+		PlayerPrefs.SetString("SkinUnlock", "0,0,0,0,3,0");
+		GameManager.Instance.StartGame();
+		// level 2 x 6 + Gang BABA 120 + (unlock level 3 - 1) x 6
+		Assert.Equal(2 * 6 + 120 + 2 * 6, GameManager.Instance.m_punchForce);
+		Assert.Equal(2 * 9 + 20, GameManager.Instance.m_maxAngryGuage);
 	}
 
 	[Fact]
@@ -312,11 +311,7 @@ public class PlayTests
 	[Fact]
 	public void HigherPowerBringsOtherObjectsAndSlantedApproaches()
 	{
-		GameRun run = new GameRun().ToMainMenu();
-		using (run) {
-			DataManager.Instance.powerSkillLevel.Value = 6;
-			DataManager.Instance.gamePlayCount.Value = 1;
-			run.Run("tap Start Button", "wait 2", "tap Ready Button", "wait 2", "tap Start Button");
+		using (GameRun run = ToGame(before: () => DataManager.Instance.powerSkillLevel.Value = 6)) {
 			bool otherObject = false, slanted = false;
 			for (int i = 0; i < 3; i++) {
 				Wait(() => Incoming() != null);
