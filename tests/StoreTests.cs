@@ -23,7 +23,7 @@ public class StoreTests
 		Assert.Contains("Power Skill/Level Text: Level  0 / 12", run.Screen);
 		run.Run("tap Power Skill", "wait 0.5");
 		Assert.Contains("Title: Power Upgrade", run.Screen);
-		Assert.Contains("Explanation: Punch harder.Cost: 1000", run.Screen);
+		Assert.Contains("Explanation: Punch harder. | Cost: 1000", run.Screen);
 		run.Run("tap Submit Button", "wait 0.5");
 
 		string screen = run.Screen;
@@ -116,10 +116,10 @@ public class StoreTests
 	}
 
 	[Theory]
-	[InlineData("Skill Tap", "Bounce Skill", "Cost: 1000, AP needed: 700")]
-	[InlineData("Item Tap", "Angry State Item", "Cost: 2000, AP needed: 1700")]
-	[InlineData("Skin Tap", "Golem BABA Card", "Cost: 15000, AP needed: 14700")]
-	[InlineData("Skin Tap", "Santa BABA Card/Buy Button", "Cost: 25000, AP needed: 24700")]
+	[InlineData("Skill Tap", "Bounce Skill", "Cost: 1000 | AP needed: 700")]
+	[InlineData("Item Tap", "Angry State Item", "Cost: 2000 | AP needed: 1700")]
+	[InlineData("Skin Tap", "Golem BABA Card", "Cost: 15000 | AP needed: 14700")]
+	[InlineData("Skin Tap", "Santa BABA Card/Buy Button", "Cost: 25000 | AP needed: 24700")]
 	public void TooFewRubiesOfferTheApTabAndCancelStays(string tab, string target, string explanation)
 	{
 		using GameRun run = ToStore(data => data.haveRuby.Value = 300);
