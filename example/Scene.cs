@@ -211,6 +211,10 @@ public static partial class Scene
 
 	#region world
 
+	// the background layers that scroll with the flight (a Sprite each; FallingObjectManager's m_<name>)
+	static readonly string[] BackgroundLayers = { "BG1plane", "BG1water", "BG2mountain", "BG2sky", "BG2smoke", "BG3space1", "BG3space2",
+		"BG4heaven1", "BG4heaven2", "BGaurora1", "BGaurora2", "BGaurora3", "BGcloude1", "BGcloude2", "BGcloude3" };
+
 	static GameObject world;
 	static GameObject[] fallingObjects;
 	static GameObject moon, jupiter, ray, boundParticle;
@@ -231,8 +235,7 @@ public static partial class Scene
 		Visual("Dust Effect", pivot);
 
 		// background layers
-		foreach (string name in new[] { "BG1plane", "BG1water", "BG2mountain", "BG2sky", "BG2smoke", "BG3space1", "BG3space2",
-			"BG4heaven1", "BG4heaven2", "BGaurora1", "BGaurora2", "BGaurora3", "BGcloude1", "BGcloude2", "BGcloude3" }) {
+		foreach (string name in BackgroundLayers) {
 			Visual(name, world).AddComponent<Sprite>();
 		}
 		Visual("Shadow", world);
@@ -371,8 +374,7 @@ public static partial class Scene
 		falling.m_moon = moon;
 		falling.m_jupiter = jupiter;
 		falling.m_ray = ray;
-		foreach (string name in new[] { "BG1plane", "BG1water", "BG2mountain", "BG2sky", "BG2smoke", "BG3space1", "BG3space2",
-			"BG4heaven1", "BG4heaven2", "BGaurora1", "BGaurora2", "BGaurora3", "BGcloude1", "BGcloude2", "BGcloude3" }) {
+		foreach (string name in BackgroundLayers) {
 			Set(falling, "m_" + name, Find(worldRoot, name));
 		}
 		falling.m_Shadow = Find(worldRoot, "Shadow");
