@@ -282,7 +282,7 @@ public static partial class Scene
 		MovingClip(go, clip + "2", LowSkyPoint, LowPastBabaPoint, ApproachTime);
 		FallingObject falling = go.AddComponent<FallingObject>();
 		falling.m_childObject = Visual(name.Replace(" Parent", ""), go);
-		falling.m_particle = particle == "Bat" ? Obj(particle, go) : Particle(particle, go);
+		falling.m_particle = Particle(particle, go);
 		falling.m_meteoAnimationName = clip + "1";
 		return go;
 	}

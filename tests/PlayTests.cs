@@ -239,6 +239,21 @@ public class PlayTests
 	}
 
 	[Fact]
+	public void PauseRestartAfterAQuestShowsTheNextAndPaysNoMore()
+	{
+		using GameRun run = ToGame();
+		PunchAt(run, Perfect);
+		Wait(() => GameManager.Instance.m_isQuestComplete);
+		int rubies = DataManager.Instance.haveRuby.Value;
+		run.Run("tap Pause Button", "tap Restart Button", "wait 1");
+		Assert.Equal(1, QuestManager.Instance.curQuestGoingNumber);
+		Assert.Contains("Quest: Get AP in one game 100", run.Screen);
+		PunchAt(run, Perfect);
+		UntilNext(run);
+		Assert.Equal(rubies, DataManager.Instance.haveRuby.Value - GameManager.Instance.getRuby.Value);
+	}
+
+	[Fact]
 	public void EachQuestAttributeIsCheckedAgainstThisGame()
 	{
 		using GameRun run = ToGame();
@@ -253,8 +268,9 @@ public class PlayTests
 			() => game._isUsingAngryModeItem = true,
 		};
 		for (int quest = 0; quest < done.Length; quest++) {
+			game.StartGame();
+			run.Run("wait 0.1");
 			QuestManager.Instance.curQuestGoingNumber = quest;
-			game.m_isQuestComplete = false;
 			run.Run("wait 0.1");
 			Assert.False(game.m_isQuestComplete);
 			done[quest]();
@@ -328,6 +344,9 @@ public class PlayTests
 				UntilNext(run);
 			}
 			Assert.True(otherObject && slanted);
+			// the bug (the first object at this seed) comes with its sound, as the others do
+			Assert.Contains("SE-BugCreate", run.Log);
+			Assert.DoesNotContain("[exception]", run.Log);
 		}
 	}
 }

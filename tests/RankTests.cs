@@ -52,10 +52,11 @@ public class RankTests
 		Assert.True(GameRun.Active("Name Input"));
 		Assert.False(GameRun.Active("Rank Panel Manager(Clone)"));
 
-		run.Run("type 2", "tap Register Button", "wait 1");
+		// the taken name is corrected with the delete key
+		run.Run("key Backspace", "wait 0.1", "type y", "tap Register Button", "wait 1");
 		Assert.False(GameRun.Active("Name Input"));
 		Assert.Equal("31 Baba 100", Row(run, 6));
-		Assert.Equal("32 Baba2 0", Row(run, 7));
+		Assert.Equal("32 Baby 0", Row(run, 7));
 
 		run.Run("tap Ready Button", "wait 2");
 		Assert.True(GameRun.Active("UI Store"));

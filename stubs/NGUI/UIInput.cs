@@ -1,4 +1,4 @@
-// Stand-in for NGUI: a text input field; the host types into the selected one (no on-screen keyboard).
+// Stand-in for NGUI: a text input field; the host types into the selected one, Backspace erases (no on-screen keyboard).
 using UnityEngine;
 
 public class UIInput : MonoBehaviour
@@ -35,6 +35,13 @@ public class UIInput : MonoBehaviour
 	void OnClick() { isSelected = true; }
 
 	void OnDestroy() { if (selection == this) selection = null; }
+
+	// Backspace takes off the last character of the selected input.
+	void Update()
+	{
+		if (isSelected && mValue.Length > 0 && Input.GetKeyDown(KeyCode.Backspace))
+			value = mValue.Substring(0, mValue.Length - 1);
+	}
 
 	// Host: TEXT typed on the keyboard, appended to the value.
 	public void Type(string text) { value = mValue + text; }

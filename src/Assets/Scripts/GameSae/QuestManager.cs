@@ -93,20 +93,21 @@ public class QuestManager : MonoBehaviour {
 
 	void Update() {
 		GameManager gameManager = GameManager.Instance;
+		bool isPlaying = gameManager.m_gameState == GameManager.EGameState.Start;
 
-		if (gameManager.m_gameState == GameManager.EGameState.Start) {
-			if (!gameManager.m_isQuestComplete && QuestCheck(questList[curQuestGoingNumber])) {
-				gameManager.m_isQuestComplete = true;
-				m_isNextQuest = true;
-				DataManager.Instance.haveRuby.Value += CurQuestCompensation;
-				UIGame.Instance.SetQuestCompleteLabel(Localization.instance.Get("MissionSuccess"));
-			}
-		}
-		else if (m_isNextQuest && gameManager.m_gameState != GameManager.EGameState.Paues) {
+		//게임이 끝났거나 (일시정지에서 재시작으로) 새 게임이 시작되면
+		if (m_isNextQuest && (isPlaying ? !gameManager.m_isQuestComplete : gameManager.m_gameState != GameManager.EGameState.Paues)) {
 			m_isNextQuest = false;
 			//마지막 퀘스트는 그대로 남는다
 			if (curQuestGoingNumber < questList.Count - 1)
 				curQuestGoingNumber++;
+		}
+
+		if (isPlaying && !gameManager.m_isQuestComplete && QuestCheck(questList[curQuestGoingNumber])) {
+			gameManager.m_isQuestComplete = true;
+			m_isNextQuest = true;
+			DataManager.Instance.haveRuby.Value += CurQuestCompensation;
+			UIGame.Instance.SetQuestCompleteLabel(Localization.instance.Get("MissionSuccess"));
 		}
 	}
 
