@@ -456,7 +456,7 @@ public static partial class Scene
 		Obj("QuestManager", managers).AddComponent<QuestManager>();
 		Obj("AcheiveManager", managers).AddComponent<AcheiveManager>();
 		WWWRankManager rank = Obj("WWWRankManager", managers).AddComponent<WWWRankManager>();
-		rank.m_serverUrl = Environment.GetEnvironmentVariable("RANK_SERVER_URL") ?? "http://127.0.0.1:8080/";
+		rank.m_serverUrl = Environment.GetEnvironmentVariable("RANK_SERVER_URL") ?? rank.m_serverUrl;
 		if (!rank.m_serverUrl.EndsWith("/"))
 			rank.m_serverUrl += "/";
 

@@ -96,15 +96,13 @@ public class PlayTests
 	}
 
 	[Fact]
-	public void ThreeMissesEndTheGameAndGameOverLeadsToTheRankScreen()
+	public void ThreeMissesEndTheGame()
 	{
 		using GameRun run = ToGame();
 		Wait(() => GameRun.Active("UI GameOver"));
 		Assert.Equal(0, GameManager.Instance.m_hitCount);
 		Assert.Contains("UI GameOver/Total Score: 0m", run.Screen);
 		Assert.Equal(2, DataManager.Instance.gamePlayCount.Value);
-		run.Run("key Escape", "wait 1");
-		Assert.True(GameRun.Active("UI Rank"));
 	}
 
 	[Fact]

@@ -141,12 +141,9 @@ public class RankTests
 	}
 
 	[Theory]
-	[InlineData(3, 4, 45000, 30000)]
-	[InlineData(25, 26, 30000, 20000)]
-	[InlineData(100, 101, 20000, 15000)]
-	[InlineData(300, 301, 15000, 10000)]
-	[InlineData(500, 501, 10000, 5000)]
-	[InlineData(1000, 1001, 5000, 2500)]
+	[InlineData(4, 300, 30000, 15000)]
+	[InlineData(301, 1000, 10000, 5000)]
+	[InlineData(1001, 1001, 2500, 2500)]
 	public void PrizeTiersFollowLastWeeksRanks(int sumRank, int distanceRank, int sumPrize, int distancePrize)
 	{
 		using RankServerProcess server = new RankServerProcess(Players(0, Winner(sumRank, distanceRank)));

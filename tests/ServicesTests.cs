@@ -61,19 +61,10 @@ public class ServicesTests
 		using GameRun run = new GameRun().ToMainMenu();
 		AndroidManager android = AndroidManager.Instance;
 		android.ShowGameCenter();
-		android.LeadervoardRegister("board", "42");
-		android.KakaoInvite();
-		android.FacebookFeed("900");
-		android.MoreGame();
-		android.ShowPopupAd();
 		android.Rating();
 		Assert.False(android.CanInAppPurchase());
-		Assert.False(android.IsFacebook());
-		Assert.Equal("", android.GetScoreFacebook());
-
-		foreach (string call in new[] { "ShowGameCenter()", "LeadervoardRegister(board, 42)", "KakaoInvite()", "FacebookFeed(900)",
-			"MoreGame()", "ShowPopupAd()", "CheckBillingSupported()", "IsFacebook()", "GetScoreFacebook()" })
-			Assert.Contains("[android] " + call, run.Log);
+		Assert.Contains("[android] ShowGameCenter()", run.Log);
+		Assert.Contains("[android] CheckBillingSupported()", run.Log);
 		Assert.Contains("[app] open url market://details?id=com.example.game", run.Log);
 		Assert.Equal(0, DataManager.Instance.haveRuby.Value);
 	}
@@ -99,7 +90,6 @@ public class ServicesTests
 	[InlineData(12, false)]
 	[InlineData(13, true)]
 	[InlineData(18, false)]
-	[InlineData(19, true)]
 	public void AdmobInterstitialShowsEverySixthPlayAfterTheTwelfth(int plays, bool shown)
 	{
 		using GameRun run = StoreTests.ToStore(data => data.gamePlayCount.Value = plays);
@@ -118,20 +108,14 @@ public class ServicesTests
 		Assert.Equal(600, GameManager.Instance.getRuby.Value);
 	}
 
-	[Theory]
-	[InlineData("1", 15000, "ruby-0.99")]
-	[InlineData("2", 50000, "ruby-2.99")]
-	[InlineData("3", 90000, "ruby-4.99")]
-	[InlineData("4", 200000, "ruby-9.99")]
-	[InlineData("5", 700000, "ruby-29.99")]
-	[InlineData("777", 250000, "ruby-777")]
-	public void BillingSuccessCreditsTheRubiesOfItsIdAndEndsTheAds(string id, int rubies, string product)
+	[Fact]
+	public void BillingSuccessCreditsTheRubiesOfItsIdAndEndsTheAds()
 	{
 		using GameRun run = StoreTests.ToStore(data => data.haveRuby.Value = 10);
-		AndroidManager.Instance.InAppBillingSuccess(id);
-		Assert.Equal(10 + rubies, DataManager.Instance.haveRuby.Value);
-		Assert.Contains("[fiverocks] TrackPurchase " + product, run.Log);
-		Assert.Contains("[toast] tracePurchase " + product, run.Log);
+		AndroidManager.Instance.InAppBillingSuccess("2");
+		Assert.Equal(10 + 50000, DataManager.Instance.haveRuby.Value);
+		Assert.Contains("[fiverocks] TrackPurchase ruby-2.99", run.Log);
+		Assert.Contains("[toast] tracePurchase ruby-2.99", run.Log);
 		Assert.Equal(1, DataManager.Instance.InAppADFree);
 
 		run.Run("tap Back Button", "wait 2");

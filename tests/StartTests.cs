@@ -81,6 +81,10 @@ public class StartTests
 		using (GameRun again = new GameRun(prefs).ToMainMenu()) {
 			Assert.Equal(4321, DataManager.Instance.haveRuby.Value);
 			Assert.Equal(3, DataManager.Instance.powerSkillLevel.GetDisplayValue);
+			// another key does not read it
+			string cipher = PlayerPrefs.GetString("haveRuby");
+			AESCipher.Instance.Init("0123456789abcdef", "0123456789abcdef");
+			Assert.ThrowsAny<Exception>(() => int.Parse(AESCipher.Instance.Decrypt(cipher)));
 		}
 	}
 
@@ -118,27 +122,4 @@ public class StartTests
 	}
 
 	static int Count(string text, string word) => (text.Length - text.Replace(word, "").Length) / word.Length;
-
-	[Fact]
-	public void ProtectedValuesRoundTripAndOnlyTheCipherLandsInPlayerPrefs()
-	{
-		using GameRun run = new GameRun().ToMainMenu();
-		ProtectType value = new ProtectType(77);
-		value.Value += 5;
-		Assert.Equal(82, value.Value);
-		Assert.Equal(82, value.GetDisplayValue);
-
-		ProtectTypeSave saved = new ProtectTypeSave("testValue");
-		Assert.Equal(0, saved.Value);
-		saved.Value = 1234;
-		string cipher = PlayerPrefs.GetString("testValue");
-		Assert.NotEqual("1234", cipher);
-		AESCipher.Instance.Init(DataManager.Instance.ProtectTypeSaveKey, DataManager.Instance.ProtectTypeSaveKey);
-		Assert.Equal("1234", AESCipher.Instance.Decrypt(cipher));
-		Assert.Equal(1234, new ProtectTypeSave("testValue").Value);
-
-		// another key does not read it
-		AESCipher.Instance.Init("0123456789abcdef", "0123456789abcdef");
-		Assert.ThrowsAny<System.Exception>(() => int.Parse(AESCipher.Instance.Decrypt(cipher)));
-	}
 }

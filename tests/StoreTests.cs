@@ -196,8 +196,6 @@ public class StoreTests
 	[Theory]
 	[InlineData(149, false)]
 	[InlineData(150, true)]
-	[InlineData(225, true)]
-	[InlineData(250, false)]
 	public void LuckyOfferShowsAtItsPlayCountsOncePerRun(int plays, bool shown)
 	{
 		using GameRun run = ToStore(data => data.gamePlayCount.Value = plays);

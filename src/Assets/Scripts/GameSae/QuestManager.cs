@@ -18,7 +18,6 @@ public class QuestManager : MonoBehaviour {
 
 	public class Quest {
 		public string attribute;
-		public int number;
 		public int amount;
 		public int compensation;
 	}
@@ -42,46 +41,45 @@ public class QuestManager : MonoBehaviour {
 	void Awake() {
 		_instance = this;
 
-		QuestAdd("DistanceQuestNew1", 0, 300, 500);
-		QuestAdd("GetRubyQuestNew1", 0, 100, 500);
-		QuestAdd("UsingTimeMachineQuest1", 0, 1, 500);
-		QuestAdd("SumDistanceQuestNew1", 0, 1000, 500);
-		QuestAdd("UsingMammothQuest1", 0, 1, 500);
-		QuestAdd("UsingAngryModeQuest1", 0, 1, 500);
+		QuestAdd("DistanceQuestNew1", 300, 500);
+		QuestAdd("GetRubyQuestNew1", 100, 500);
+		QuestAdd("UsingTimeMachineQuest1", 1, 500);
+		QuestAdd("SumDistanceQuestNew1", 1000, 500);
+		QuestAdd("UsingMammothQuest1", 1, 500);
+		QuestAdd("UsingAngryModeQuest1", 1, 500);
 
-		QuestAdd("DistanceQuestNew1", 1, 600, 1000);
-		QuestAdd("GetRubyQuestNew1", 1, 300, 1000);
-		QuestAdd("UsingTimeMachineQuest1", 1, 1, 1000);
-		QuestAdd("SumDistanceQuestNew1", 1, 2000, 1000);
-		QuestAdd("UsingMammothQuest1", 1, 1, 1000);
-		QuestAdd("UsingAngryModeQuest1", 1, 1, 1000);
+		QuestAdd("DistanceQuestNew1", 600, 1000);
+		QuestAdd("GetRubyQuestNew1", 300, 1000);
+		QuestAdd("UsingTimeMachineQuest1", 1, 1000);
+		QuestAdd("SumDistanceQuestNew1", 2000, 1000);
+		QuestAdd("UsingMammothQuest1", 1, 1000);
+		QuestAdd("UsingAngryModeQuest1", 1, 1000);
 
-		QuestAdd("DistanceQuestNew1", 2, 1000, 2000);
-		QuestAdd("GetRubyQuestNew1", 2, 600, 2000);
-		QuestAdd("UsingTimeMachineQuest1", 2, 1, 2000);
-		QuestAdd("SumDistanceQuestNew1", 2, 3500, 2000);
-		QuestAdd("UsingMammothQuest1", 2, 1, 2000);
-		QuestAdd("UsingAngryModeQuest1", 2, 1, 2000);
+		QuestAdd("DistanceQuestNew1", 1000, 2000);
+		QuestAdd("GetRubyQuestNew1", 600, 2000);
+		QuestAdd("UsingTimeMachineQuest1", 1, 2000);
+		QuestAdd("SumDistanceQuestNew1", 3500, 2000);
+		QuestAdd("UsingMammothQuest1", 1, 2000);
+		QuestAdd("UsingAngryModeQuest1", 1, 2000);
 
-		QuestAdd("DistanceQuestNew1", 3, 1500, 3000);
-		QuestAdd("GetRubyQuestNew1", 3, 1000, 3000);
-		QuestAdd("UsingTimeMachineQuest1", 3, 1, 3000);
-		QuestAdd("SumDistanceQuestNew1", 3, 5000, 3000);
-		QuestAdd("UsingMammothQuest1", 3, 1, 3000);
-		QuestAdd("UsingAngryModeQuest1", 3, 1, 3000);
+		QuestAdd("DistanceQuestNew1", 1500, 3000);
+		QuestAdd("GetRubyQuestNew1", 1000, 3000);
+		QuestAdd("UsingTimeMachineQuest1", 1, 3000);
+		QuestAdd("SumDistanceQuestNew1", 5000, 3000);
+		QuestAdd("UsingMammothQuest1", 1, 3000);
+		QuestAdd("UsingAngryModeQuest1", 1, 3000);
 
-		QuestAdd("DistanceQuestNew1", 4, 2500, 5000);
-		QuestAdd("GetRubyQuestNew1", 4, 2000, 5000);
-		QuestAdd("UsingTimeMachineQuest1", 4, 1, 5000);
-		QuestAdd("SumDistanceQuestNew1", 4, 8000, 5000);
-		QuestAdd("UsingMammothQuest1", 4, 1, 5000);
-		QuestAdd("UsingAngryModeQuest1", 4, 1, 5000);
+		QuestAdd("DistanceQuestNew1", 2500, 5000);
+		QuestAdd("GetRubyQuestNew1", 2000, 5000);
+		QuestAdd("UsingTimeMachineQuest1", 1, 5000);
+		QuestAdd("SumDistanceQuestNew1", 8000, 5000);
+		QuestAdd("UsingMammothQuest1", 1, 5000);
+		QuestAdd("UsingAngryModeQuest1", 1, 5000);
 	}
 
-	void QuestAdd(string a_attribute, int a_number, int a_amount, int a_compensation) {
+	void QuestAdd(string a_attribute, int a_amount, int a_compensation) {
 		Quest quest = new Quest();
 		quest.attribute = a_attribute;
-		quest.number = a_number;
 		quest.amount = a_amount;
 		quest.compensation = a_compensation;
 		questList.Add(quest);

@@ -67,10 +67,6 @@ public class BabaManager : MonoBehaviour {
 			m_aniState = AniState.Idle;
 			m_baba.animation.Play("idle");
 		}
-
-		if (m_isDonutEffectScale) {
-			m_isDonutEffectScale = false;
-		}
 	}
 
 	public void DamageAni() {
