@@ -16,19 +16,14 @@ namespace GoogleMobileAds.Api
 
 	public class AdSize
 	{
-		public static readonly AdSize Banner = new AdSize(320, 50);
-
-		public int Width { get; private set; }
-		public int Height { get; private set; }
-
-		public AdSize(int width, int height) { Width = width; Height = height; }
+		public static readonly AdSize Banner = new AdSize();
 	}
 
-	public enum AdPosition { Top, Bottom }
+	public enum AdPosition { Bottom }
 
 	public class AdFailedToLoadEventArgs : EventArgs
 	{
-		public string Message { get; set; }
+		public string Message { get; }
 	}
 
 	public class BannerView
@@ -38,7 +33,6 @@ namespace GoogleMobileAds.Api
 
 		readonly string mAdUnitId;
 
-		public bool IsLoaded { get; private set; }
 		// Whether the banner is on the screen.
 		public bool IsVisible { get; private set; }
 
@@ -59,7 +53,6 @@ namespace GoogleMobileAds.Api
 		// Loaded at once and, as the plugin, on the screen until hidden; no event is raised from here.
 		public void LoadAd(AdRequest request)
 		{
-			IsLoaded = true;
 			IsVisible = true;
 			Debug.Log("[admob] banner loaded and shown (" + mAdUnitId + ")");
 		}
@@ -79,7 +72,6 @@ namespace GoogleMobileAds.Api
 		public void Destroy()
 		{
 			IsVisible = false;
-			IsLoaded = false;
 			Debug.Log("[admob] banner destroyed");
 		}
 	}

@@ -11,36 +11,19 @@ public class UIEventListener : MonoBehaviour
 	{
 		if (onClick != null) onClick(gameObject);
 	}
-
-	public static UIEventListener Get(GameObject go)
-	{
-		UIEventListener listener = go.GetComponent<UIEventListener>();
-		if (listener == null) listener = go.AddComponent<UIEventListener>();
-		return listener;
-	}
 }
 
 // On a button: a click sends functionName (with the button as the argument, which handlers may leave out)
-// to target, or to the button itself when no target is set; with includeChildren, to every object under target too.
+// to target, or to the button itself when no target is set.
 public class UIButtonMessage : MonoBehaviour
 {
 	public GameObject target;
 	public string functionName;
-	public bool includeChildren = false;
 
 	void OnClick()
 	{
 		if (!enabled || string.IsNullOrEmpty(functionName)) return;
 		GameObject receiver = target != null ? target : gameObject;
-
-		if (includeChildren)
-		{
-			foreach (Transform t in receiver.GetComponentsInChildren<Transform>())
-				t.gameObject.SendMessage(functionName, gameObject, SendMessageOptions.DontRequireReceiver);
-		}
-		else
-		{
-			receiver.SendMessage(functionName, gameObject, SendMessageOptions.DontRequireReceiver);
-		}
+		receiver.SendMessage(functionName, gameObject, SendMessageOptions.DontRequireReceiver);
 	}
 }

@@ -1,28 +1,15 @@
-// Stand-in for NGUI: tweens of position, alpha, scale and colour that run over their duration (in real time by default).
+// Stand-in for NGUI: tweens of position, alpha, scale and colour that run over their duration (in real time).
 using UnityEngine;
 
 public abstract class UITweener : MonoBehaviour
 {
-	public enum Method { Linear, EaseIn, EaseOut, EaseInOut }
-	public enum Style { Once, Loop, PingPong }
+	public enum Method { Linear, EaseOut }
 
 	public Method method = Method.Linear;
-	public Style style = Style.Once;
-	public float delay = 0f;
 	public float duration = 1f;
-	// As NGUI, tweens run on while the game's time is frozen unless this is cleared.
-	public bool ignoreTimeScale = true;
 
 	float mFactor = 0f;
 	bool mForward = true;
-	bool mStarted = false;
-	float mStartTime = 0f;
-
-	public float tweenFactor
-	{
-		get { return mFactor; }
-		set { mFactor = Mathf.Clamp01(value); }
-	}
 
 	// Runs the tween towards 'to' (forward) or back towards 'from', from where it stands.
 	public void Play(bool forward)
@@ -31,41 +18,21 @@ public abstract class UITweener : MonoBehaviour
 		enabled = true;
 	}
 
-	// Back to the start of the current direction, applied at once; a delay counts again.
+	// Back to the start of the current direction, applied at once.
 	public void Reset()
 	{
-		mStarted = false;
 		mFactor = mForward ? 0f : 1f;
 		Sample(mFactor);
 	}
 
+	// As NGUI, tweens run on while the game's time is frozen.
 	void Update()
 	{
-		float delta = ignoreTimeScale ? Time.unscaledDeltaTime : Time.deltaTime;
-		float time = ignoreTimeScale ? Time.realtimeSinceStartup : Time.time;
-
-		if (!mStarted)
-		{
-			mStarted = true;
-			mStartTime = time + delay;
-		}
-		if (time < mStartTime) return;
-
+		float delta = Time.unscaledDeltaTime;
 		float step = duration > 0f ? delta / duration : 1f;
 		mFactor += mForward ? step : -step;
 
-		if (style == Style.Loop)
-		{
-			if (mFactor > 1f) mFactor -= Mathf.Floor(mFactor);
-			else if (mFactor < 0f) mFactor -= Mathf.Floor(mFactor);
-		}
-		else if (style == Style.PingPong)
-		{
-			if (mFactor > 1f) { mFactor = 2f - mFactor; mForward = !mForward; }
-			else if (mFactor < 0f) { mFactor = -mFactor; mForward = !mForward; }
-		}
-
-		if (style == Style.Once && (mForward ? mFactor >= 1f : mFactor <= 0f))
+		if (mForward ? mFactor >= 1f : mFactor <= 0f)
 		{
 			mFactor = Mathf.Clamp01(mFactor);
 			Sample(mFactor);
@@ -82,9 +49,7 @@ public abstract class UITweener : MonoBehaviour
 		float f = Mathf.Clamp01(factor);
 		switch (method)
 		{
-			case Method.EaseIn: f = 1f - Mathf.Sin(0.5f * Mathf.PI * (1f - f)); break;
 			case Method.EaseOut: f = Mathf.Sin(0.5f * Mathf.PI * f); break;
-			case Method.EaseInOut: f = f - Mathf.Sin(2f * Mathf.PI * f) / (2f * Mathf.PI); break;
 		}
 		OnUpdate(f);
 	}
@@ -97,11 +62,9 @@ public abstract class UITweener : MonoBehaviour
 	{
 		T comp = go.GetComponent<T>();
 		if (comp == null) comp = go.AddComponent<T>();
-		comp.mStarted = false;
 		comp.mForward = true;
 		comp.mFactor = 0f;
 		comp.duration = duration;
-		comp.style = Style.Once;
 		comp.enabled = true;
 		return comp;
 	}

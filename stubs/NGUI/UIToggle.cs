@@ -9,15 +9,13 @@ public class UIToggle : MonoBehaviour
 
 	// Toggles with the same non-zero group number form a radio group.
 	public int group = 0;
-	// In a radio group a checked toggle can't be unchecked by itself unless this is set.
-	public bool optionCanBeNone = false;
 
 	[SerializeField] bool mIsActive = false;
 
 	public bool value
 	{
 		get { return mIsActive; }
-		set { if (group == 0 || value || optionCanBeNone) Set(value); }
+		set { if (group == 0 || value) Set(value); }
 	}
 
 	// NGUI's older name for value.
@@ -61,11 +59,10 @@ public class UIToggle : MonoBehaviour
 	}
 }
 
-// On a toggle: its value shows the objects of 'activate' and hides those of 'deactivate'.
+// On a toggle: its value shows or hides the objects of 'activate'.
 public class UIToggledObjects : MonoBehaviour
 {
 	public List<GameObject> activate = new List<GameObject>();
-	public List<GameObject> deactivate = new List<GameObject>();
 
 	// As NGUI, the toggle's starting value is applied once when it starts.
 	void Start()
@@ -77,6 +74,5 @@ public class UIToggledObjects : MonoBehaviour
 	public void Apply(bool state)
 	{
 		if (activate != null) foreach (GameObject go in activate) NGUITools.SetActive(go, state);
-		if (deactivate != null) foreach (GameObject go in deactivate) NGUITools.SetActive(go, !state);
 	}
 }

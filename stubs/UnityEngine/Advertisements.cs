@@ -3,7 +3,7 @@ using System;
 
 namespace UnityEngine.Advertisements
 {
-    public enum ShowResult { Failed, Skipped, Finished }
+    public enum ShowResult { Finished }
 
     public class ShowOptions
     {
@@ -17,7 +17,6 @@ namespace UnityEngine.Advertisements
 
         public static bool isSupported => true;
         public static bool allowPrecache { get; set; }
-        public static bool isInitialized => initialized;
 
         public static void Initialize(string appId, bool testMode = false)
         {

@@ -4,20 +4,14 @@ using System.Globalization;
 
 namespace UnityEngine
 {
-    public class AndroidJavaObject : IDisposable
+    public class AndroidJavaObject
     {
-        internal readonly string className;
-
-        public AndroidJavaObject(string className, params object[] args) { this.className = className; }
+        public AndroidJavaObject(string className, params object[] args) { }
 
         /// <summary>Prints e.g. "[android] InAppPurchase(1)".</summary>
         public void Call(string methodName, params object[] args) => Print(methodName, args);
         public T Call<T>(string methodName, params object[] args) { Print(methodName, args); return Answer<T>(methodName); }
-        public void CallStatic(string methodName, params object[] args) => Print(methodName, args);
-        public T CallStatic<T>(string methodName, params object[] args) { Print(methodName, args); return Answer<T>(methodName); }
         public T GetStatic<T>(string fieldName) => Answer<T>(fieldName);
-        public T Get<T>(string fieldName) => Answer<T>(fieldName);
-        public void Dispose() { }
 
         static void Print(string methodName, object[] args)
         {
@@ -28,7 +22,6 @@ namespace UnityEngine
         static T Answer<T>(string name)
         {
             if (typeof(T) == typeof(string)) return (T)(object)"";
-            if (typeof(T) == typeof(AndroidJavaClass)) return (T)(object)new AndroidJavaClass(name);
             if (typeof(T) == typeof(AndroidJavaObject)) return (T)(object)new AndroidJavaObject(name);
             return default;
         }

@@ -3,14 +3,13 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum WrapMode { Default = 0, Once = 1, Clamp = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
+    public enum WrapMode { Default = 0, Once = 1, Loop = 2, ClampForever = 8 }
 
     /// <summary>The art is missing: a clip is a length, and optionally a move of its object from one world point to another.
     /// Made by Host.CreateClip / Host.CreateMovingClip.</summary>
     public class AnimationClip : Object
     {
         public float length { get; internal set; }
-        public WrapMode wrapMode { get; set; }
         internal bool moves;
         internal Vector3 from, to;
     }
@@ -23,9 +22,7 @@ namespace UnityEngine
         public float time { get; set; }
         public float speed { get; set; } = 1f;
         public WrapMode wrapMode { get; set; }
-        public float weight { get; set; } = 1f;
         public float length => clip.length;
-        public float normalizedTime { get => length > 0f ? time / length : 0f; set => time = value * length; }
     }
 
     /// <summary>Play restarts a clip and stops the others; Once ends (time back to 0), Loop wraps, ClampForever holds the end
@@ -49,10 +46,8 @@ namespace UnityEngine
         public void AddClip(AnimationClip clip, string newName)
         {
             states.RemoveAll(s => s.name == newName);
-            states.Add(new AnimationState { clip = clip, name = newName, wrapMode = clip.wrapMode });
+            states.Add(new AnimationState { clip = clip, name = newName });
         }
-        public AnimationClip GetClip(string name) => this[name]?.clip;
-        public int GetClipCount() => states.Count;
 
         public bool Play()
         {
@@ -95,7 +90,6 @@ namespace UnityEngine
                 switch (ModeOf(s))
                 {
                     case WrapMode.Loop:
-                    case WrapMode.PingPong:
                         if (len > 0f) s.time = Mathf.Repeat(s.time, len);
                         Sample(s, s.time);
                         break;
@@ -120,7 +114,7 @@ namespace UnityEngine
         {
             var copies = new List<AnimationState>();
             foreach (var s in states)
-                copies.Add(new AnimationState { clip = s.clip, name = s.name, enabled = s.enabled, time = s.time, speed = s.speed, wrapMode = s.wrapMode, weight = s.weight });
+                copies.Add(new AnimationState { clip = s.clip, name = s.name, enabled = s.enabled, time = s.time, speed = s.speed, wrapMode = s.wrapMode });
             states = copies;
         }
     }

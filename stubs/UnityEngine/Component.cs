@@ -14,30 +14,18 @@ namespace UnityEngine
         public Transform transform => go.transform;
         internal override string GetName() => go != null ? go.name : "";
         internal override void SetName(string value) { if (go != null) go.name = value; }
-        public string tag { get => go.tag; set => go.tag = value; }
-        public bool CompareTag(string t) => go.CompareTag(t);
+        public string tag => go.tag;
 
         public T GetComponent<T>() => go.GetComponent<T>();
-        public Component GetComponent(Type type) => go.GetComponent(type);
         public T[] GetComponents<T>() => go.GetComponents<T>();
-        public T GetComponentInChildren<T>() => go.GetComponentInChildren<T>();
         public T[] GetComponentsInChildren<T>() => go.GetComponentsInChildren<T>(false);
-        public T[] GetComponentsInChildren<T>(bool includeInactive) => go.GetComponentsInChildren<T>(includeInactive);
 
         public Renderer renderer => go.renderer;
         public Rigidbody rigidbody => go.rigidbody;
         public Collider collider => go.collider;
         public Animation animation => go.animation;
-        public Camera camera => go.camera;
-        public AudioSource audio => go.audio;
 
         public void SendMessage(string methodName) => go.SendMessage(methodName);
-        public void SendMessage(string methodName, object value) => go.SendMessage(methodName, value);
-        public void SendMessage(string methodName, SendMessageOptions options) => go.SendMessage(methodName, options);
-        public void SendMessage(string methodName, object value, SendMessageOptions options) => go.SendMessage(methodName, value, options);
-        public void BroadcastMessage(string methodName) => go.BroadcastMessage(methodName);
-        public void BroadcastMessage(string methodName, object value) => go.BroadcastMessage(methodName, value);
-        public void BroadcastMessage(string methodName, SendMessageOptions options) => go.BroadcastMessage(methodName, options);
 
         /// <summary>Instantiate: a shallow copy of every field; the engine then remaps references and resets its own state.</summary>
         internal Component CloneFor(GameObject owner)
@@ -90,16 +78,9 @@ namespace UnityEngine
             return e == null ? null : Engine.StartCoroutine(this, e, methodName);
         }
         public void StopCoroutine(string methodName) => Engine.StopCoroutines(this, c => c.name == methodName);
-        public void StopCoroutine(IEnumerator routine) => Engine.StopCoroutines(this, c => ReferenceEquals(c.root, routine));
-        public void StopCoroutine(Coroutine routine) => Engine.StopCoroutines(this, c => ReferenceEquals(c, routine));
         public void StopAllCoroutines() => Engine.StopCoroutines(this, c => true);
 
-        public void Invoke(string methodName, float time) => Engine.AddInvoke(this, methodName, time, -1f);
         public void InvokeRepeating(string methodName, float time, float repeatRate) => Engine.AddInvoke(this, methodName, time, repeatRate);
-        public void CancelInvoke() => Engine.CancelInvokes(this, null);
-        public void CancelInvoke(string methodName) => Engine.CancelInvokes(this, methodName);
-        public bool IsInvoking() => Engine.IsInvoking(this, null);
-        public bool IsInvoking(string methodName) => Engine.IsInvoking(this, methodName);
     }
 
     /// <summary>Positions compose by the parent's position and lossy scale; rotation is kept but does not move children.</summary>
@@ -122,17 +103,12 @@ namespace UnityEngine
             get => (object)parentT == null ? localRotation : parentT.rotation * localRotation;
             set => localRotation = (object)parentT == null ? value : Quaternion.Inverse(parentT.rotation) * value;
         }
-        public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
-        public Vector3 localEulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
         public Vector3 lossyScale => (object)parentT == null ? localScale : Vector3.Scale(parentT.lossyScale, localScale);
-        public Vector3 TransformPoint(Vector3 p) => position + Vector3.Scale(lossyScale, p);
-        public Vector3 InverseTransformPoint(Vector3 p) => Divide(p - position, lossyScale);
 
         static Vector3 Divide(Vector3 v, Vector3 s) => new Vector3(D(v.x, s.x), D(v.y, s.y), D(v.z, s.z));
         static float D(float a, float b) => Math.Abs(b) < 1e-12f ? 0f : a / b;
 
         public Transform parent { get => parentT; set => SetParent(value, true); }
-        public void SetParent(Transform p) => SetParent(p, true);
         public void SetParent(Transform p, bool worldPositionStays)
         {
             if ((object)p != null && p.destroyed) p = null;
@@ -153,7 +129,6 @@ namespace UnityEngine
         public Transform root { get { var t = this; while ((object)t.parentT != null) t = t.parentT; return t; } }
         public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
-        public bool IsChildOf(Transform p) { for (var t = this; (object)t != null; t = t.parentT) if (ReferenceEquals(t, p)) return true; return false; }
 
         /// <summary>A child by name (inactive ones too), or a relative path "a/b".</summary>
         public Transform Find(string name)

@@ -16,7 +16,6 @@ namespace UnityEngine
         public static float time => (float)now;
         public static float deltaTime => inFixedStep ? fixedDt : delta;
         public static float unscaledDeltaTime => frames > 0 ? FrameSeconds : 0f;
-        public static float unscaledTime => (float)real;
         public static float realtimeSinceStartup => (float)real;
         public static float timeScale { get => scale; set => scale = value < 0f ? 0f : value; }
         public static float fixedDeltaTime { get => fixedDt; set => fixedDt = value; }
@@ -26,13 +25,7 @@ namespace UnityEngine
         internal static void Reset() { now = real = 0; scale = 1f; fixedDt = 0.02f; delta = 0; frames = 0; inFixedStep = false; }
     }
 
-    public enum KeyCode
-    {
-        None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
-        Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-        A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-        Delete = 127, UpArrow = 273, DownArrow, RightArrow, LeftArrow, Menu = 319, Mouse0 = 323, Mouse1, Mouse2
-    }
+    public enum KeyCode { Escape = 27 }
 
     /// <summary>One finger (mouse button 0) and keys, set by the host between frames.</summary>
     public static class Input
@@ -40,14 +33,12 @@ namespace UnityEngine
         internal static bool wantFinger, held, down, up;
         internal static Vector3 position = new Vector3(640, 360, 0);
         static readonly List<KeyCode> queued = new List<KeyCode>();
-        static List<KeyCode> keysDown = new List<KeyCode>(), keysHeld = new List<KeyCode>(), keysUp = new List<KeyCode>();
+        static List<KeyCode> keysHeld = new List<KeyCode>(), keysUp = new List<KeyCode>();
 
         public static Vector3 mousePosition => position;
         public static bool GetMouseButton(int button) => button == 0 && held;
         public static bool GetMouseButtonDown(int button) => button == 0 && down;
         public static bool GetMouseButtonUp(int button) => button == 0 && up;
-        public static bool GetKey(KeyCode key) => keysHeld.Contains(key);
-        public static bool GetKeyDown(KeyCode key) => keysDown.Contains(key);
         public static bool GetKeyUp(KeyCode key) => keysUp.Contains(key);
 
         internal static void Press(KeyCode key) => queued.Add(key);
@@ -60,7 +51,6 @@ namespace UnityEngine
             held = wantFinger;
             keysUp = keysHeld;
             keysHeld = new List<KeyCode>(queued);
-            keysDown = new List<KeyCode>(queued);
             queued.Clear();
         }
 
@@ -68,7 +58,7 @@ namespace UnityEngine
         {
             wantFinger = held = down = up = false;
             position = new Vector3(640, 360, 0);
-            queued.Clear(); keysDown = new List<KeyCode>(); keysHeld = new List<KeyCode>(); keysUp = new List<KeyCode>();
+            queued.Clear(); keysHeld = new List<KeyCode>(); keysUp = new List<KeyCode>();
         }
     }
 
@@ -78,13 +68,12 @@ namespace UnityEngine
         public static int height => 720;
     }
 
-    public enum SystemLanguage { Chinese, English, French, German, Japanese, Korean, Unknown }
+    public enum SystemLanguage { Chinese, English, Korean }
 
     public static class Application
     {
         public static SystemLanguage systemLanguage => Host.Language;
         public static int targetFrameRate { get; set; } = -1;
-        public static bool isPlaying => true;
         /// <summary>Asks the host to end the run.</summary>
         public static void Quit() { Host.WriteLine("[app] quit"); Host.quitRequested = true; }
         public static void OpenURL(string url) => Host.WriteLine("[app] open url " + url);
@@ -105,13 +94,9 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) => Host.WriteLine("[log] " + message);
-        public static void Log(object message, Object context) => Log(message);
         public static void LogWarning(object message) => Host.WriteLine("[warning] " + message);
-        public static void LogWarning(object message, Object context) => LogWarning(message);
         public static void LogError(object message) => Host.WriteLine("[error] " + message);
-        public static void LogError(object message, Object context) => LogError(message);
         public static void LogException(Exception exception) => Host.WriteLine("[exception] " + Describe(exception));
-        public static void LogException(Exception exception, Object context) => LogException(exception);
 
         static string Describe(Exception e)
         {

@@ -15,13 +15,10 @@ namespace UnityEngine
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
 
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
-
     public sealed class Coroutine : YieldInstruction
     {
         internal MonoBehaviour owner;
         internal string name;               // set when started by name (or by SendMessage): StopCoroutine(name) stops it
-        internal IEnumerator root;
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal object wait;
         internal double resumeAt;
@@ -31,7 +28,7 @@ namespace UnityEngine
 
     internal static class Engine
     {
-        sealed class InvokeEntry { public MonoBehaviour owner; public MethodInfo method; public string name; public double due; public float repeat; public bool dead; }
+        sealed class InvokeEntry { public MonoBehaviour owner; public MethodInfo method; public double due; public float repeat; public bool dead; }
 
         static int lastId;
         internal static int NextId() => ++lastId;
@@ -115,7 +112,7 @@ namespace UnityEngine
             foreach (var c in g.components.ToArray())
             {
                 if (c is Behaviour b && b.enableSent) { b.enableSent = false; if (b is MonoBehaviour m) Message(m, "OnDisable"); }
-                if (c is MonoBehaviour mb) { StopCoroutines(mb, co => true); CancelInvokes(mb, null); }
+                if (c is MonoBehaviour mb) { StopCoroutines(mb, co => true); CancelInvokes(mb); }
             }
         }
 
@@ -127,9 +124,6 @@ namespace UnityEngine
                 Debug.LogError("AddComponent asking for invalid type " + type.Name);
                 return null;
             }
-            foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (var t in new[] { r.m_Type0, r.m_Type1, r.m_Type2 })
-                    if (t != null && go.GetComponent(t) == null) AddComponent(go, t);
             var c = (Component)Activator.CreateInstance(type, true);
             c.go = go;
             go.components.Add(c);
@@ -186,21 +180,16 @@ namespace UnityEngine
             return true;
         }
 
-        internal static void SendMessage(GameObject go, string name, object value, bool hasValue, SendMessageOptions options, bool broadcast)
+        internal static void SendMessage(GameObject go, string name, object value, bool hasValue, SendMessageOptions options)
         {
-            var targets = new List<GameObject>();
-            if (broadcast) go.Subtree(targets); else targets.Add(go);
             bool received = false;
-            foreach (var g in targets)
-            {
-                if (!g.activeInHierarchy) continue;
-                foreach (var c in g.components.ToArray())
+            if (go.activeInHierarchy)
+                foreach (var c in go.components.ToArray())
                     if (c is MonoBehaviour mb && !mb.destroyed && FindMethod(mb.GetType(), name) is MethodInfo m)
                     {
                         received = true;
                         Call(mb, m, value, hasValue, true);
                     }
-            }
             if (!received && options == SendMessageOptions.RequireReceiver)
                 Debug.LogError("SendMessage " + name + " has no receiver!");
         }
@@ -250,7 +239,7 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + mb.name + "' is inactive!");
                 return null;
             }
-            var co = new Coroutine { owner = mb, name = name, root = routine };
+            var co = new Coroutine { owner = mb, name = name };
             co.stack.Push(routine);
             coroutines.Add(co);
             Advance(co);   // the first step runs at once, as in Unity
@@ -311,18 +300,15 @@ namespace UnityEngine
         {
             var m = FindMethod(mb.GetType(), name);
             if (m == null) { Debug.LogError("Trying to Invoke method: " + mb.GetType().Name + "." + name + " couldn't be called."); return; }
-            invokes.Add(new InvokeEntry { owner = mb, method = m, name = name, due = Time.now + time, repeat = repeat });
+            invokes.Add(new InvokeEntry { owner = mb, method = m, due = Time.now + time, repeat = repeat });
         }
 
-        internal static void CancelInvokes(MonoBehaviour mb, string name)
+        internal static void CancelInvokes(MonoBehaviour mb)
         {
             foreach (var e in invokes)
-                if (ReferenceEquals(e.owner, mb) && (name == null || e.name == name)) e.dead = true;
+                if (ReferenceEquals(e.owner, mb)) e.dead = true;
             invokes.RemoveAll(e => e.dead);
         }
-
-        internal static bool IsInvoking(MonoBehaviour mb, string name) =>
-            invokes.Exists(e => !e.dead && ReferenceEquals(e.owner, mb) && (name == null || e.name == name));
 
         static void InvokePhase()
         {
@@ -445,7 +431,7 @@ namespace UnityEngine
                 {
                     foreach (var c in x.components)
                     {
-                        if (c is MonoBehaviour mb) { StopCoroutines(mb, co => true); CancelInvokes(mb, null); }
+                        if (c is MonoBehaviour mb) { StopCoroutines(mb, co => true); CancelInvokes(mb); }
                         c.destroyed = true;
                     }
                     x.destroyed = true;
@@ -461,7 +447,7 @@ namespace UnityEngine
                 {
                     if (mb.awoken) Message(mb, "OnDestroy");
                     StopCoroutines(mb, co => true);
-                    CancelInvokes(mb, null);
+                    CancelInvokes(mb);
                 }
                 c.destroyed = true;
                 c.go.components.Remove(c);
@@ -502,14 +488,6 @@ namespace UnityEngine
             foreach (var g in objects.ToArray())
             {
                 if (g.destroyed || !g.wasActive) continue;
-                var comps = g.components;
-                for (int i = 0; i < comps.Count && g.wasActive; i++)
-                    if (comps[i] is MonoBehaviour mb && mb.started && mb.enabled && !mb.destroyed && FindMethod(mb.GetType(), "FixedUpdate") is MethodInfo m)
-                        Call(mb, m, null, false, true);
-            }
-            foreach (var g in objects.ToArray())
-            {
-                if (g.destroyed || !g.wasActive) continue;
                 var rb = g.GetComponent<Rigidbody>();
                 if (rb == null || rb.isKinematic) continue;
                 var an = g.GetComponent<Animation>();
@@ -525,7 +503,7 @@ namespace UnityEngine
             foreach (var g in objects)
                 if (!g.destroyed && g.wasActive)
                     foreach (var c in g.components)
-                        if (c is Collider col && col.enabled) cols.Add(col);
+                        if (c is Collider col) cols.Add(col);
             var body = new Rigidbody[cols.Count];
             var box = new Bounds[cols.Count];
             for (int i = 0; i < cols.Count; i++) { body[i] = cols[i].attachedRigidbody; box[i] = cols[i].bounds; }
@@ -551,13 +529,6 @@ namespace UnityEngine
                 TriggerMessage(a, msg, b);
                 TriggerMessage(b, msg, a);
             }
-            foreach (var kv in before)
-                if (!now.ContainsKey(kv.Key))
-                {
-                    var (a, b) = kv.Value;
-                    TriggerMessage(a, "OnTriggerExit", b);
-                    TriggerMessage(b, "OnTriggerExit", a);
-                }
         }
 
         static void TriggerMessage(Collider self, string msg, Collider other)
@@ -567,7 +538,7 @@ namespace UnityEngine
                 if (c is MonoBehaviour mb && mb.awoken && !mb.destroyed) Message(mb, msg, other, true);
         }
 
-        internal static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance)
+        internal static bool Raycast(Ray ray, out RaycastHit hit)
         {
             hit = default;
             float best = float.PositiveInfinity;
@@ -576,10 +547,10 @@ namespace UnityEngine
                 if (g.destroyed || !g.wasActive || g.layer == 2) continue;   // layer 2: Ignore Raycast
                 foreach (var c in g.components)
                 {
-                    if (!(c is Collider col) || !col.enabled) continue;
-                    if (!Slab(ray, col.bounds, out float d) || d > maxDistance || d >= best) continue;
+                    if (!(c is Collider col)) continue;
+                    if (!Slab(ray, col.bounds, out float d) || d >= best) continue;
                     best = d;
-                    hit = new RaycastHit { collider = col, distance = d, point = ray.GetPoint(d) };
+                    hit = new RaycastHit { collider = col };
                 }
             }
             return hit.collider != null;
@@ -620,7 +591,6 @@ namespace UnityEngine
                 if (!g.destroyed && g.wasActive)
                     foreach (var c in g.components.ToArray())
                         if (c is Animation a && a.enabled && !a.destroyed) a.Advance(Time.deltaTime);
-            ForEachBehaviour("LateUpdate");
             GUI.labels.Clear();
             ForEachBehaviour("OnGUI");
             DestroyPhase();

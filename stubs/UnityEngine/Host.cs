@@ -17,21 +17,18 @@
 //     Host.CreateClip(name, length)           a placeholder AnimationClip; add it with animation.AddClip(clip, name).
 //     Host.CreateMovingClip(name, length, from, to)   one that moves its object in a straight line (world points).
 //     Host.CreateAudioClip(name, length)      a placeholder AudioClip.
-//     Colliders: set collider.size / collider.center (an axis-aligned box around transform.position).
+//     Colliders: set collider.size (an axis-aligned box around transform.position).
 //     Cameras: camera.WorldToScreenPoint(world) is the inverse of ScreenToWorldPoint (Camera.PixelsPerUnit = 20).
 //   Frames
 //     Host.Step()                             one frame of 1/60 s: pending HTTP (paced), input, physics steps (triggers), Start,
-//                                             Update, coroutines, Invoke, animations, LateUpdate, OnGUI, end-of-frame destroys.
+//                                             Update, coroutines, Invoke, animations, OnGUI, end-of-frame destroys.
 //     Host.RunSeconds(float seconds)          frames for that many real seconds; stops early once Application.Quit was called.
 //     Host.SetFinger(bool down)               the finger (mouse button 0) from the next frame on: down/up edges last one frame.
 //     Host.SetFingerPosition(Vector3 screen)  Input.mousePosition, in screen pixels (1280 x 720, origin bottom left).
 //     Host.PressKey(KeyCode key)              down (and held) in the next frame, up in the one after.
-//     Host.Seed(int seed)                     reseeds UnityEngine.Random.
-//     Host.SendClick(GameObject go)           "OnClick" to the scripts of go (no receiver is fine).
 //   Run
 //     Host.Output                             where Debug and the stand-ins print (default Console.Out).
 //     Host.PlayerPrefsFile                    the PlayerPrefs file; setting it loads the file when it exists.
-//     Host.SavePlayerPrefs()                  writes it (PlayerPrefs.Save does the same).
 //     Host.QuitRequested                      true once the game called Application.Quit.
 //     Host.Shutdown()                         OnApplicationQuit to the scripts, then saves PlayerPrefs: the end of a run.
 //     Host.Language, Host.DeviceId            Application.systemLanguage (English) and SystemInfo.deviceUniqueIdentifier.
@@ -117,16 +114,12 @@ namespace UnityEngine
         public static void SetFinger(bool down) => Input.wantFinger = down;
         public static void SetFingerPosition(Vector3 screenPos) => Input.position = screenPos;
         public static void PressKey(KeyCode key) => Input.Press(key);
-        public static void Seed(int seed) => Random.Seed(seed);
-        public static void SendClick(GameObject go) => go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
 
         public static string PlayerPrefsFile
         {
             get => prefsFile;
             set { prefsFile = value; PlayerPrefs.Load(value); }
         }
-
-        public static void SavePlayerPrefs() => PlayerPrefs.Save();
 
         public static void Shutdown()
         {

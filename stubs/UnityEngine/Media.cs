@@ -1,5 +1,4 @@
-// Stand-in for Unity's engine: what is drawn and heard (Renderer, Material, Texture, legacy particles, AudioSource/AudioClip, GUI) - state only; audio prints what plays.
-using System.Collections.Generic;
+// Stand-in for Unity's engine: what is drawn and heard (Renderer, Material, legacy particles, AudioSource/AudioClip, GUI) - state only; audio prints what plays.
 
 namespace UnityEngine
 {
@@ -8,55 +7,35 @@ namespace UnityEngine
         Material mat;
         public bool enabled { get; set; } = true;
         /// <summary>This renderer's own material (made on first use; a copy of the original's after Instantiate).</summary>
-        public Material material { get => mat ??= new Material { name = name }; set => mat = value; }
-        public Material sharedMaterial { get => material; set => material = value; }
+        public Material material => mat ??= new Material { name = name };
         internal override void OnCloned() { if (mat != null) mat = new Material(mat); }
     }
 
     public class Material : Object
     {
-        readonly Dictionary<string, Vector2> offsets = new Dictionary<string, Vector2>();
         internal Material() { }
         public Material(Material source)
         {
-            name = source.name; color = source.color; mainTexture = source.mainTexture;
-            mainTextureScale = source.mainTextureScale;
-            offsets = new Dictionary<string, Vector2>(source.offsets);
+            name = source.name; color = source.color;
+            mainTextureOffset = source.mainTextureOffset;
         }
         public Color color { get; set; } = Color.white;
-        public Texture mainTexture { get; set; }
-        public Vector2 mainTextureOffset { get => GetTextureOffset("_MainTex"); set => SetTextureOffset("_MainTex", value); }
-        public Vector2 mainTextureScale { get; set; } = Vector2.one;
-        public void SetTextureOffset(string propertyName, Vector2 offset) => offsets[propertyName] = offset;
-        public Vector2 GetTextureOffset(string propertyName) => offsets.TryGetValue(propertyName, out var v) ? v : Vector2.zero;
-    }
-
-    public class Texture : Object
-    {
-        public int width { get; set; }
-        public int height { get; set; }
-    }
-
-    public class Texture2D : Texture
-    {
-        public Texture2D(int width, int height) { this.width = width; this.height = height; }
+        public Vector2 mainTextureOffset { get; set; }
     }
 
     /// <summary>Legacy particles: settings only, nothing is simulated.</summary>
     public class ParticleEmitter : Component
     {
-        public bool enabled = true;
         public bool emit = true;
         public float minSize = 0.1f, maxSize = 0.1f;
-        public float minEnergy = 3f, maxEnergy = 3f;
+        public float maxEnergy = 3f;
         public float minEmission = 50f, maxEmission = 50f;
-        public Vector3 worldVelocity, localVelocity, rndVelocity;
+        public Vector3 localVelocity, rndVelocity;
     }
 
     public class ParticleAnimator : Component
     {
         public float sizeGrow;
-        public bool autodestruct;
     }
 
     /// <summary>A placeholder sound: a name and a length (made by Host.CreateAudioClip).</summary>

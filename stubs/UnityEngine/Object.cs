@@ -1,6 +1,5 @@
-// Stand-in for Unity's engine: the base Object (fake null after Destroy), Instantiate, Destroy and the Find functions.
+// Stand-in for Unity's engine: the base Object (fake null after Destroy), Instantiate, Destroy and FindObjectOfType.
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -13,7 +12,6 @@ namespace UnityEngine
         public string name { get => GetName(); set => SetName(value); }
         internal virtual string GetName() => objName;
         internal virtual void SetName(string value) => objName = value;
-        public int GetInstanceID() => id;
 
         /// <summary>True for a real null and for an object whose destruction has taken effect.</summary>
         internal static bool IsNull(Object o) => (object)o == null || o.destroyed;
@@ -37,22 +35,12 @@ namespace UnityEngine
         /// <summary>Takes effect at the end of the frame (or after t scaled seconds).</summary>
         public static void Destroy(Object obj) => Engine.Destroy(obj, 0f);
         public static void Destroy(Object obj, float t) => Engine.Destroy(obj, t);
-        public static void DestroyImmediate(Object obj) => Engine.DestroyNow(obj);
-        public static void DontDestroyOnLoad(Object target) { }
 
         /// <summary>Components on active scene objects only (never prefab assets).</summary>
         public static Object FindObjectOfType(Type type)
         {
             foreach (var c in Engine.ActiveComponents(type)) return c;
             return null;
-        }
-        public static Object[] FindObjectsOfType(Type type) => new List<Component>(Engine.ActiveComponents(type)).ToArray();
-        public static T FindObjectOfType<T>() where T : Object => FindObjectOfType(typeof(T)) as T;
-        public static T[] FindObjectsOfType<T>() where T : Object
-        {
-            var list = new List<T>();
-            foreach (var c in Engine.ActiveComponents(typeof(T))) list.Add((T)(Object)c);
-            return list.ToArray();
         }
     }
 

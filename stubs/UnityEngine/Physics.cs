@@ -1,46 +1,37 @@
 // Stand-in for Unity's engine: plain physics (Rigidbody, box Colliders, triggers, Raycast) and the Camera's fixed screen mapping.
 namespace UnityEngine
 {
-    /// <summary>Moves by its velocity and gravity each physics step unless kinematic; torque and angular values are kept, not simulated.</summary>
+    /// <summary>Moves by its velocity and gravity each physics step unless kinematic; torque and angular drag are taken, not simulated.</summary>
     public class Rigidbody : Component
     {
         public Vector3 velocity { get; set; }
-        public Vector3 angularVelocity { get; set; }
         public bool useGravity { get; set; } = true;
         bool kinematic;
-        /// <summary>Becoming kinematic clears the velocities (a kinematic body has none of its own).</summary>
+        /// <summary>Becoming kinematic clears the velocity (a kinematic body has none of its own).</summary>
         public bool isKinematic
         {
             get => kinematic;
-            set { kinematic = value; if (value) { velocity = Vector3.zero; angularVelocity = Vector3.zero; } }
+            set { kinematic = value; if (value) velocity = Vector3.zero; }
         }
-        public float mass { get; set; } = 1f;
-        public float drag { get; set; }
         public float angularDrag { get; set; } = 0.05f;
 
-        public void AddForce(Vector3 force) { if (!isKinematic) velocity += force / mass * Time.fixedDeltaTime; }
-        public void AddForce(float x, float y, float z) => AddForce(new Vector3(x, y, z));
-        public void AddTorque(Vector3 torque) { if (!isKinematic) angularVelocity += torque / mass * Time.fixedDeltaTime; }
+        public void AddTorque(Vector3 torque) { }
         public void AddTorque(float x, float y, float z) => AddTorque(new Vector3(x, y, z));
 
         internal void Integrate(float dt)
         {
             if (useGravity) velocity += Physics.gravity * dt;
-            if (drag > 0f) velocity *= Mathf.Clamp01(1f - drag * dt);
-            if (angularDrag > 0f) angularVelocity *= Mathf.Clamp01(1f - angularDrag * dt);
             transform.position += velocity * dt;
         }
     }
 
-    /// <summary>An axis-aligned box: centre = transform.position + center, extent = size (set by the scene; scale is not applied).</summary>
+    /// <summary>An axis-aligned box: centre = transform.position, extent = size (set by the scene; scale is not applied).</summary>
     public class Collider : Component
     {
-        public bool enabled { get; set; } = true;
         public bool isTrigger { get; set; }
         public Vector3 size = Vector3.one;
-        public Vector3 center = Vector3.zero;
 
-        public Bounds bounds => new Bounds(transform.position + center, size);
+        public Bounds bounds => new Bounds(transform.position, size);
         public Rigidbody attachedRigidbody
         {
             get
@@ -55,20 +46,14 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Collider collider { get; internal set; }
-        public Vector3 point { get; internal set; }
-        public float distance { get; internal set; }
-        public Transform transform => collider != null ? collider.transform : null;
-        public Rigidbody rigidbody => collider != null ? collider.attachedRigidbody : null;
     }
 
     public static class Physics
     {
         public static Vector3 gravity { get; set; } = new Vector3(0f, -9.81f, 0f);
 
-        /// <summary>The nearest enabled collider (triggers too) on the ray, on an active object.</summary>
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo) => Engine.Raycast(ray, out hitInfo, float.PositiveInfinity);
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance) => Engine.Raycast(ray, out hitInfo, distance);
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance, int layerMask) => Engine.Raycast(ray, out hitInfo, distance);
+        /// <summary>The nearest collider (triggers too) on the ray, on an active object.</summary>
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo) => Engine.Raycast(ray, out hitInfo);
     }
 
     /// <summary>One fixed mapping: the 1280 x 720 screen shows 64 x 36 world units around the camera's position
@@ -78,11 +63,6 @@ namespace UnityEngine
         public const float PixelsPerUnit = 20f;
 
         public float aspect { get; set; } = 16f / 9f;
-        public float fieldOfView { get; set; } = 60f;
-        public bool orthographic { get; set; }
-        public float orthographicSize { get; set; } = 5f;
-        public float depth { get; set; }
-        public Rect rect { get; set; } = new Rect(0, 0, 1, 1);
 
         /// <summary>The first enabled camera on an active object tagged "MainCamera".</summary>
         public static Camera main

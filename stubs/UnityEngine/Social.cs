@@ -6,7 +6,6 @@ namespace UnityEngine.SocialPlatforms
     public interface ILocalUser
     {
         void Authenticate(Action<bool> callback);
-        bool authenticated { get; }
         bool underage { get; }
         string userName { get; }
         string id { get; }
@@ -14,8 +13,8 @@ namespace UnityEngine.SocialPlatforms
 
     public interface IAchievement
     {
-        string id { get; set; }
-        double percentCompleted { get; set; }
+        string id { get; }
+        double percentCompleted { get; }
         bool completed { get; }
         DateTime lastReportedDate { get; }
     }
@@ -34,7 +33,6 @@ namespace UnityEngine
                 Host.WriteLine("[social] authenticate: no account");
                 callback?.Invoke(false);
             }
-            public bool authenticated => false;
             public bool underage => false;
             public string userName => "";
             public string id => "";

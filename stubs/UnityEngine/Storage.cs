@@ -7,7 +7,7 @@ using System.Text;
 
 namespace UnityEngine
 {
-    /// <summary>The file: one key a line, "type TAB key TAB value" (type i, f or s; backslash escapes for \, tab and line breaks).</summary>
+    /// <summary>The file: one key a line, "type TAB key TAB value" (type i or s; backslash escapes for \, tab and line breaks).</summary>
     public static class PlayerPrefs
     {
         static readonly SortedDictionary<string, object> values = new SortedDictionary<string, object>(StringComparer.Ordinal);
@@ -15,15 +15,10 @@ namespace UnityEngine
         public static int GetInt(string key) => GetInt(key, 0);
         public static int GetInt(string key, int defaultValue) => values.TryGetValue(key, out var v) && v is int i ? i : defaultValue;
         public static void SetInt(string key, int value) => values[key] = value;
-        public static float GetFloat(string key) => GetFloat(key, 0f);
-        public static float GetFloat(string key, float defaultValue) => values.TryGetValue(key, out var v) && v is float f ? f : defaultValue;
-        public static void SetFloat(string key, float value) => values[key] = value;
         public static string GetString(string key) => GetString(key, "");
         public static string GetString(string key, string defaultValue) => values.TryGetValue(key, out var v) && v is string s ? s : defaultValue;
         public static void SetString(string key, string value) => values[key] = value ?? "";
         public static bool HasKey(string key) => values.ContainsKey(key);
-        public static void DeleteKey(string key) => values.Remove(key);
-        public static void DeleteAll() => values.Clear();
         /// <summary>Writes the file the host named (nothing when none is named).</summary>
         public static void Save()
         {
@@ -32,8 +27,8 @@ namespace UnityEngine
             var sb = new StringBuilder();
             foreach (var kv in values)
             {
-                string type = kv.Value is int ? "i" : kv.Value is float ? "f" : "s";
-                string text = kv.Value is float f ? f.ToString("R", CultureInfo.InvariantCulture) : Convert.ToString(kv.Value, CultureInfo.InvariantCulture);
+                string type = kv.Value is int ? "i" : "s";
+                string text = Convert.ToString(kv.Value, CultureInfo.InvariantCulture);
                 sb.Append(type).Append('\t').Append(Escape(kv.Key)).Append('\t').Append(Escape(text)).Append('\n');
             }
             var dir = Path.GetDirectoryName(Path.GetFullPath(path));
@@ -53,7 +48,6 @@ namespace UnityEngine
                 switch (parts[0])
                 {
                     case "i": if (int.TryParse(text, NumberStyles.Integer, CultureInfo.InvariantCulture, out var i)) values[key] = i; break;
-                    case "f": if (float.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out var f)) values[key] = f; break;
                     default: values[key] = text; break;
                 }
             }
@@ -79,7 +73,6 @@ namespace UnityEngine
     {
         public TextAsset(string text) { this.text = text; }
         public string text { get; }
-        public byte[] bytes => Encoding.UTF8.GetBytes(text);
         public override string ToString() => text;
     }
 
@@ -98,12 +91,6 @@ namespace UnityEngine
             assets[path] = text;
             return text;
         }
-        public static Object Load(string path, Type systemTypeInstance)
-        {
-            var o = Load(path);
-            return o != null && systemTypeInstance.IsInstanceOfType(o) ? o : null;
-        }
-        public static T Load<T>(string path) where T : Object => Load(path, typeof(T)) as T;
 
         internal static void Register(string path, Object asset) => assets[path] = asset;
         internal static void Clear() => assets.Clear();

@@ -24,10 +24,10 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>GET, or POST with a form. error is null on success, else a message (also for a status outside 2xx);
+    /// <summary>POST with a form. error is null on success, else a message (also for a status outside 2xx);
     /// a request gives up after 10 s. While requests are in flight the host paces its frames in real time (at most 1/60 s
     /// of waiting a frame), as the player would, so a local server's answer arrives within a frame or two.</summary>
-    public class WWW : IDisposable
+    public class WWW
     {
         sealed class Result { public byte[] bytes = new byte[0]; public string error; }
 
@@ -35,12 +35,9 @@ namespace UnityEngine
         static readonly List<WWW> pending = new List<WWW>();
         readonly Task<Result> task;
 
-        public WWW(string url) : this(url, (byte[])null) { }
-        public WWW(string url, WWWForm form) : this(url, form.data) { }
-        WWW(string url, byte[] post)
+        public WWW(string url, WWWForm form)
         {
-            this.url = url;
-            task = Fetch(url, post);
+            task = Fetch(url, form.data);
             pending.Add(this);
         }
 
@@ -49,12 +46,9 @@ namespace UnityEngine
             var r = new Result();
             try
             {
-                using var req = new HttpRequestMessage(post == null ? HttpMethod.Get : HttpMethod.Post, url);
-                if (post != null)
-                {
-                    req.Content = new ByteArrayContent(post);
-                    req.Content.Headers.ContentType = new System.Net.Http.Headers.MediaTypeHeaderValue("application/x-www-form-urlencoded");
-                }
+                using var req = new HttpRequestMessage(HttpMethod.Post, url);
+                req.Content = new ByteArrayContent(post);
+                req.Content.Headers.ContentType = new System.Net.Http.Headers.MediaTypeHeaderValue("application/x-www-form-urlencoded");
                 using var resp = await client.SendAsync(req).ConfigureAwait(false);
                 r.bytes = await resp.Content.ReadAsByteArrayAsync().ConfigureAwait(false);
                 if (!resp.IsSuccessStatusCode) r.error = (int)resp.StatusCode + " " + resp.ReasonPhrase;
@@ -65,13 +59,9 @@ namespace UnityEngine
         }
 
         Result Done => task.IsCompleted ? task.Result : null;
-        public string url { get; }
         public bool isDone => task.IsCompleted;
-        public float progress => isDone ? 1f : 0f;
         public string error => Done?.error;
         public string text => Done == null ? "" : Encoding.UTF8.GetString(Done.bytes);
-        public byte[] bytes => Done?.bytes ?? new byte[0];
-        public void Dispose() { }
 
         /// <summary>Waits (at most the given real seconds in all) for requests still in flight.</summary>
         internal static void AwaitPending(float seconds)

@@ -10,7 +10,6 @@ public class iTween : MonoBehaviour
 	Vector3 mFrom;
 	Vector3 mTo;
 	float mTime = 1f;
-	float mDelay;
 	bool mLoop;
 	float mElapsed;
 
@@ -22,7 +21,7 @@ public class iTween : MonoBehaviour
 		return table;
 	}
 
-	// Keys: "position" (Vector3) or "x"/"y"/"z", "time" (seconds, default 1), "delay", "loopType" ("loop" or "none"),
+	// Keys: "position" (Vector3) or "x"/"y"/"z", "time" (seconds, default 1), "loopType" ("loop" or "none"),
 	// "easeType" (every ease runs linear here). A new move replaces the object's running one.
 	public static void MoveTo(GameObject target, Hashtable args)
 	{
@@ -35,7 +34,6 @@ public class iTween : MonoBehaviour
 		iTween tween = target.AddComponent<iTween>();
 		tween.mArgs = args;
 		tween.mTime = Number(args, "time", 1f);
-		tween.mDelay = Number(args, "delay", 0f);
 		tween.mLoop = args.ContainsKey("loopType") && "loop".Equals(args["loopType"]);
 	}
 
@@ -44,7 +42,7 @@ public class iTween : MonoBehaviour
 		return args.ContainsKey(key) ? System.Convert.ToSingle(args[key]) : otherwise;
 	}
 
-	// The start and end are taken when the move begins (after its delay), as iTween does.
+	// The start and end are taken when the move begins, as iTween does.
 	void Capture()
 	{
 		mCaptured = true;
@@ -59,10 +57,9 @@ public class iTween : MonoBehaviour
 	{
 		if (mStopped || mArgs == null) return;
 		mElapsed += Time.deltaTime;
-		if (mElapsed < mDelay) return;
 		if (!mCaptured) Capture();
 
-		float t = mTime > 0f ? (mElapsed - mDelay) / mTime : 1f;
+		float t = mTime > 0f ? mElapsed / mTime : 1f;
 		if (t < 1f)
 		{
 			transform.position = Vector3.Lerp(mFrom, mTo, t);
