@@ -39,7 +39,7 @@ public class UIInput : MonoBehaviour
 	// Backspace takes off the last character of the selected input.
 	void Update()
 	{
-		if (isSelected && mValue.Length > 0 && Input.GetKeyDown(KeyCode.Backspace))
+		if (isSelected && mValue.Length > 0 && Input.GetKeyUp(KeyCode.Backspace))
 			value = mValue.Substring(0, mValue.Length - 1);
 	}
 

@@ -25,7 +25,7 @@ namespace UnityEngine
         internal static void Reset() { now = real = 0; scale = 1f; fixedDt = 0.02f; delta = 0; frames = 0; inFixedStep = false; }
     }
 
-    public enum KeyCode { Escape = 27 }
+    public enum KeyCode { Backspace = 8, Escape = 27 }
 
     /// <summary>One finger (mouse button 0) and keys, set by the host between frames.</summary>
     public static class Input
