@@ -72,6 +72,15 @@ public class RankTests
 		Assert.Matches("Distance Rank: 3 th \\(10%\\)", run.Screen);
 		Assert.Matches("Remaining Time: 3 Days (12:00:00|11:59:5)", run.Screen);
 
+		// two requests at once: each reads its own answer
+		WWWRankManager www = WWWRankManager.Instance;
+		int myRank = 0, listLength = 0;
+		www.GetMyRankWrap("sumDistance", state => myRank = www._responseData[0]["rank"].AsInt);
+		www.GetRankListWrap("sumDistance", 0, 5, state => listLength = www._responseData.Count);
+		run.Run("wait 1");
+		Assert.Equal(28, myRank);
+		Assert.Equal(5, listLength);
+
 		run.Run("tap Best Distance Toggle", "wait 1");
 		Assert.Contains("Best Distance Toggle [x]", run.Screen);
 		Assert.Equal("1 Player30 4,000", Row(run, 1));

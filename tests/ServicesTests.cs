@@ -106,6 +106,11 @@ public class ServicesTests
 		AdManager.ShowRewardedVideoAd();
 		Assert.Equal(1300, DataManager.Instance.haveRuby.Value);
 		Assert.Equal(600, GameManager.Instance.getRuby.Value);
+
+		// a skipped video pays nothing
+		UnityEngine.Advertisements.Advertisement.NextResult = UnityEngine.Advertisements.ShowResult.Skipped;
+		UnityAdsManager.ShowRewardedVideoAd();
+		Assert.Equal(1300, DataManager.Instance.haveRuby.Value);
 	}
 
 	[Fact]

@@ -1,9 +1,9 @@
-// Stand-in for Unity Ads: supported, ready once initialized; Show prints and reports ShowResult.Finished at once.
+// Stand-in for Unity Ads: supported, ready once initialized; Show prints and reports NextResult (Finished unless a test sets it) at once.
 using System;
 
 namespace UnityEngine.Advertisements
 {
-    public enum ShowResult { Finished }
+    public enum ShowResult { Skipped, Finished }
 
     public class ShowOptions
     {
@@ -17,6 +17,7 @@ namespace UnityEngine.Advertisements
 
         public static bool isSupported => true;
         public static bool allowPrecache { get; set; }
+        public static ShowResult NextResult { get; set; } = ShowResult.Finished;
 
         public static void Initialize(string appId, bool testMode = false)
         {
@@ -29,9 +30,9 @@ namespace UnityEngine.Advertisements
         public static void Show(string zoneId = null, ShowOptions options = null)
         {
             Host.WriteLine("[ads] unity ads show " + (zoneId ?? "default zone"));
-            options?.resultCallback?.Invoke(ShowResult.Finished);
+            options?.resultCallback?.Invoke(NextResult);
         }
 
-        internal static void Reset() { initialized = false; allowPrecache = false; }
+        internal static void Reset() { initialized = false; allowPrecache = false; NextResult = ShowResult.Finished; }
     }
 }

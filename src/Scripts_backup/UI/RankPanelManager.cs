@@ -83,7 +83,7 @@ public class RankPanelManager : MonoBehaviour {
 
 	private void CalcuRemainingTime ()
 	{
-		int remainingTime		= _remainingTime - (int)(Time.time - _startRemainingTime);
+		int remainingTime		= Mathf.Max(0, _remainingTime - (int)(Time.time - _startRemainingTime));
 		int remainingDay		= remainingTime / 86400;
 		int remainingHasDay		= remainingTime % 86400;
 		int remainingHour		= remainingHasDay / 3600;

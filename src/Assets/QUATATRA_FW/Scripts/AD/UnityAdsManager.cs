@@ -57,7 +57,8 @@ public class UnityAdsManager : MonoBehaviour {
             pause = true,
             resultCallback = delegate (ShowResult result)
             {
-                AdManager.RewardComplete();
+                if (result == ShowResult.Finished)
+                    AdManager.RewardComplete();
             }
         };
         

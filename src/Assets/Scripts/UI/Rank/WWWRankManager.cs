@@ -106,17 +106,18 @@ public class WWWRankManager : MonoBehaviour {
 	}
 
 	IEnumerator Request(string a_action, WWWForm a_form, CompleteDelegate a_complete, FailedDelegate a_failed) {
-		_www = new WWW(m_serverUrl + a_action, a_form);
-		yield return _www;
+		//동시에 여러 요청이 있어도 각자 자기 응답을 읽는다 (_www 는 마지막 요청)
+		WWW www = _www = new WWW(m_serverUrl + a_action, a_form);
+		yield return www;
 
-		if (_www.error != null) {
-			Debug.Log("WWWRankManager " + a_action + " : " + _www.error);
+		if (www.error != null) {
+			Debug.Log("WWWRankManager " + a_action + " : " + www.error);
 			if (a_complete != null)
 				a_complete(false);
 			yield break;
 		}
 
-		_responseData = JSONNode.Parse(_www.text);
+		_responseData = JSONNode.Parse(www.text);
 
 		//아이디 없음, 이름 중복 (실패 콜백이 없으면 false)
 		if (_responseData["result"] != null && !_responseData["result"].AsBool) {
