@@ -568,7 +568,7 @@ public class GameManager : MonoBehaviour {
     if (m_dataManager.haveRuby.Value >= aBouncyPrices[level]) {
       m_dataManager.haveRuby.Value -= aBouncyPrices[level];
       m_dataManager.bounceSkillLevel.Value++;
-      m_bouncyVal = InitBouncy + (float)(level) * IncreseBouncy;
+      m_bouncyVal = InitBouncy + (float)(level + 1) * IncreseBouncy;
 
       FiveRocksUnity.FiveRocks.TrackEvent("Economy", "UseRuby", "Skill", "Bouncy", "ruby", -aBouncyPrices[level]);
       FiveRocksUnity.FiveRocks.TrackEvent("Upgrade", "Skill", "Bouncy", "Level" + level);
@@ -583,7 +583,7 @@ public class GameManager : MonoBehaviour {
 
     m_dataManager.haveRuby.Value += aBouncyPrices[level - 1];
     m_dataManager.bounceSkillLevel.Value--;
-    m_bouncyVal = InitBouncy + (float)(level) * IncreseBouncy;
+    m_bouncyVal = InitBouncy + (float)(level - 1) * IncreseBouncy;
   }
 
   public void APGetLevelUp() {
@@ -597,7 +597,7 @@ public class GameManager : MonoBehaviour {
       m_dataManager.haveRuby.Value -= aAPGetPrices[level];
       m_dataManager.moreRubySkillLevel.Value++;
 
-      FiveRocksUnity.FiveRocks.TrackEvent("Economy", "UseRuby", "APGet", "Bouncy", "ruby", -aAPGetPrices[level]);
+      FiveRocksUnity.FiveRocks.TrackEvent("Economy", "UseRuby", "Skill", "APGet", "ruby", -aAPGetPrices[level]);
       FiveRocksUnity.FiveRocks.TrackEvent("Upgrade", "Skill", "APGet", "Level" + level);
     }
   }
@@ -623,7 +623,7 @@ public class GameManager : MonoBehaviour {
       m_dataManager.haveRuby.Value -= aMammothPrices[level];
       m_dataManager.mammothSkillLevel.Value++;
 
-      FiveRocksUnity.FiveRocks.TrackEvent("Economy", "UseRuby", "Mammoth", "Bouncy", "ruby", -aMammothPrices[level]);
+      FiveRocksUnity.FiveRocks.TrackEvent("Economy", "UseRuby", "Skill", "Mammoth", "ruby", -aMammothPrices[level]);
       FiveRocksUnity.FiveRocks.TrackEvent("Upgrade", "Skill", "Mammoth", "Level" + level);
     }
   }

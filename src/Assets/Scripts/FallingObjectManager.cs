@@ -483,6 +483,7 @@ public class FallingObjectManager : MonoBehaviour
 		m_backCamera.transform.position = m_sorceBackCameraPoint;
 		m_frontCamera.transform.position = m_sorceFrontCameraPoint;
 		m_BG1planeSprite.m_offset = 0.0f;
+		m_BG1waterSprite.m_offset = 0.0f;
 		m_BG2smokeSprite.m_offset = 0.0f;
 		
 		m_BG2mountainSprite.m_offset = 0.0f;
@@ -497,5 +498,6 @@ public class FallingObjectManager : MonoBehaviour
 		m_BGcloude3Sprite.m_offset = 0.0f;
 		m_BGaurora1Sprite.m_offset = 0.0f;
 		m_BGaurora2Sprite.m_offset = 0.0f;
+		m_BGaurora3Sprite.m_offset = 0.0f;
 	}
 }

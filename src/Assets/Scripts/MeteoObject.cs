@@ -56,7 +56,7 @@ public class FallingObject : MonoBehaviour {
 
 			if(PunchManager.Instance.m_collisionState != PunchManager.ECollisionState.eNone && m_isCollisionPunch) {
 				if(m_isSlowSwitch) {
-					StartCoroutine(SlowStart());
+					StartCoroutine("SlowStart");
 					m_isSlowSwitch = false;
 				}
 				
@@ -416,6 +416,7 @@ public class FallingObject : MonoBehaviour {
 
 	public void Restart () {
 		StopCoroutine("CameraPosResetCoroutine");
+		StopCoroutine("SlowStart");
 		PunchManager.Instance.m_collisionState = PunchManager.ECollisionState.eNone;
 		Time.timeScale = 1.0f;
 		Time.fixedDeltaTime = 0.02f * 	Time.timeScale;

@@ -323,46 +323,46 @@ public class PunchManager : MonoBehaviour {
 			AngryPointBoxManager.Instance.ResetAngryPointBox(0,collider.rigidbody.velocity.x);
 
 			m_dustEffectPivot.transform.localScale = new Vector3(1,1,0);
-		}
 
-		if(collider.name == "Meteo Parent")
-		{
-			if(DataManager.Instance.curCharMode.Value == 0)
+			if(collider.name == "Meteo Parent")
 			{
-				DataManager.Instance._punchingMeteoGiantBABACount.Value ++;
+				if(DataManager.Instance.curCharMode.Value == 0)
+				{
+					DataManager.Instance._punchingMeteoGiantBABACount.Value ++;
+				}
+				else if(DataManager.Instance.curCharMode.Value == 5)
+				{
+					DataManager.Instance._punchingMetaoRobotBABACount.Value ++;
+				}
 			}
-			else if(DataManager.Instance.curCharMode.Value == 5)
+			else if(collider.name == "UFO Parent")
 			{
-				DataManager.Instance._punchingMetaoRobotBABACount.Value ++;
+				if(DataManager.Instance.curCharMode.Value == 1)
+				{
+					DataManager.Instance._punchingUFOZombieBABACount.Value ++;
+				}
 			}
-		}
-		else if(collider.name == "UFO Parent")
-		{
-			if(DataManager.Instance.curCharMode.Value == 1)
+			else if(collider.name == "Bug Parent")
 			{
-				DataManager.Instance._punchingUFOZombieBABACount.Value ++;
-			}
-		}
-		else if(collider.name == "Bug Parent")
-		{
-			if(DataManager.Instance.curCharMode.Value ==2)
-			{
-				DataManager.Instance._punchingBugGolemBABACount.Value ++;
-			}
+				if(DataManager.Instance.curCharMode.Value ==2)
+				{
+					DataManager.Instance._punchingBugGolemBABACount.Value ++;
+				}
 			
-		}
-		else if(collider.name == "Drum Parent")
-		{
-			if(DataManager.Instance.curCharMode.Value ==3)
-			{
-				DataManager.Instance._punchingWasteSantaBABACount.Value ++;
 			}
-		}
-		else if(collider.name == "Roket1 Parent" || collider.name == "Roket2 Parent")
-		{
-			if(DataManager.Instance.curCharMode.Value ==4)
+			else if(collider.name == "Drum Parent")
 			{
-				DataManager.Instance._punchingMissileGangBABACount.Value ++;
+				if(DataManager.Instance.curCharMode.Value ==3)
+				{
+					DataManager.Instance._punchingWasteSantaBABACount.Value ++;
+				}
+			}
+			else if(collider.name == "Roket1 Parent" || collider.name == "Roket2 Parent")
+			{
+				if(DataManager.Instance.curCharMode.Value ==4)
+				{
+					DataManager.Instance._punchingMissileGangBABACount.Value ++;
+				}
 			}
 		}
 

@@ -31,6 +31,7 @@ public class ProtectType
 		RNGCryptoServiceProvider rng = new RNGCryptoServiceProvider();
 		byte[] randomBytes = new byte[16];
 		rng.GetBytes(randomBytes);
+		rng.Dispose();
 
 		for(Int32 i = 0; i < 16; i++)
 		{
