@@ -49,7 +49,11 @@ public static class Player
 				Drag(rest);
 				break;
 			case "key":
-				Host.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), rest));
+				KeyCode key;
+				if (Enum.TryParse(rest, out key))
+					Host.PressKey(key);
+				else
+					Debug.LogWarning("unknown key: " + rest);
 				break;
 			case "type":
 				if (!UIInput.TypeIntoSelection(rest))
