@@ -568,7 +568,7 @@ public class GameManager : MonoBehaviour {
     if (m_dataManager.haveRuby.Value >= aBouncyPrices[level]) {
       m_dataManager.haveRuby.Value -= aBouncyPrices[level];
       m_dataManager.bounceSkillLevel.Value++;
-      m_bouncyVal = InitBouncy + (float)(level + 1) * IncreseBouncy;
+      m_bouncyVal = InitBouncy + m_dataManager.bounceSkillLevel.Value * IncreseBouncy;
 
       FiveRocksUnity.FiveRocks.TrackEvent("Economy", "UseRuby", "Skill", "Bouncy", "ruby", -aBouncyPrices[level]);
       FiveRocksUnity.FiveRocks.TrackEvent("Upgrade", "Skill", "Bouncy", "Level" + level);
@@ -583,7 +583,7 @@ public class GameManager : MonoBehaviour {
 
     m_dataManager.haveRuby.Value += aBouncyPrices[level - 1];
     m_dataManager.bounceSkillLevel.Value--;
-    m_bouncyVal = InitBouncy + (float)(level - 1) * IncreseBouncy;
+    m_bouncyVal = InitBouncy + m_dataManager.bounceSkillLevel.Value * IncreseBouncy;
   }
 
   public void APGetLevelUp() {
