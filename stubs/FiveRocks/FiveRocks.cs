@@ -38,12 +38,9 @@ namespace FiveRocksUnity
 		}
 
 		public static void TrackEvent(string category, string name, string parameter1, string parameter2,
-			string value1Name, long value1, string value2Name = null, long value2 = 0, string value3Name = null, long value3 = 0)
+			string value1Name, long value1)
 		{
-			string values = " " + value1Name + "=" + value1;
-			if (value2Name != null) values += " " + value2Name + "=" + value2;
-			if (value3Name != null) values += " " + value3Name + "=" + value3;
-			Print(category, name, parameter1, parameter2, values);
+			Print(category, name, parameter1, parameter2, " " + value1Name + "=" + value1);
 		}
 
 		static void Print(string category, string name, string parameter1, string parameter2, string values)

@@ -230,8 +230,8 @@ public class FallingObject : MonoBehaviour {
 				BabaManager.Instance.DamageAni();
 
 				if(gameManager.m_gameState != GameManager.EGameState.Tutorial) {
-					gameManager.m_prevAngryGuage += ((DataManager.Instance).powerSkillLevel.Value*3+6);
-					gameManager.m_curAngryGuage += ((DataManager.Instance).powerSkillLevel.Value*3+6);
+					gameManager.m_prevAngryGuage += (DataManager.Instance.powerSkillLevel.Value*3+6);
+					gameManager.m_curAngryGuage += (DataManager.Instance.powerSkillLevel.Value*3+6);
 				}
 			}
 			
@@ -259,8 +259,7 @@ public class FallingObject : MonoBehaviour {
 			
 			SoundManager.Instance.PlayEffect(SoundManager.EEffect.BoundEffect);
 			m_fallingObjectManager.m_boundParticle.transform.position = new Vector3(transform.position.x + (rigidbody.velocity.x) * 0.0f, 1.5f, -2.0f);
-			ParticleEmitter tempParticle = m_fallingObjectManager.m_boundParticle.GetComponent<ParticleEmitter>();
-			tempParticle.emit = true;
+			m_fallingObjectManager.m_boundParticle.GetComponent<ParticleEmitter>().emit = true;
 			m_fallingObjectManager.m_boundParticle.renderer.enabled = true;
 			StartCoroutine("DisableParticle");
 

@@ -200,9 +200,7 @@ public class UIGame : MonoBehaviour {
 			else
 			{
 
-				QuestManager.Quest curQuestState = QuestManager.Instance.questList[QuestManager.Instance.curQuestGoingNumber];
-				
-				if(curQuestState.attribute == "DistanceQuestNew1")				
+				if(QuestManager.Instance.questList[QuestManager.Instance.curQuestGoingNumber].attribute == "DistanceQuestNew1")				
 				{
 					text += string.Format("{0:#,0}",QuestManager.Instance.questList[QuestManager.Instance.curQuestGoingNumber].amount) + "m\n(" + prize + ": " + string.Format("{0:#,0}",QuestManager.Instance.CurQuestCompensation) + ruby + ")";
 				}

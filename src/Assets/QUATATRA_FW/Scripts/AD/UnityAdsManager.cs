@@ -9,8 +9,7 @@ public class UnityAdsManager : MonoBehaviour {
         if (Advertisement.isSupported)
         {
             Advertisement.allowPrecache = true;
-            string _sid = string.Empty;
-            _sid = "YOUR_UNITY_ADS_GAME_ID_1";
+            string _sid = "YOUR_UNITY_ADS_GAME_ID_1";
 
             if (Random.Range(0, 2) == 0)
             {

@@ -12,7 +12,7 @@ public class AngryStateButtonClick : MonoBehaviour
 	
 		if(DataManager.Instance.angryModeItemCount.Value >= 99)
 		{
-			UIController.Instance.m_popup = (GameObject) NGUITools.AddChild(GameObject.Find("Popup Pos"), (Object) Resources.Load("NGUI UI/Prefeb/UI Popup Ok") as GameObject);
+			UIController.Instance.m_popup = NGUITools.AddChild(GameObject.Find("Popup Pos"), Resources.Load("NGUI UI/Prefeb/UI Popup Ok") as GameObject);
 			
 			UIController.Instance.m_popup.GetComponent<UIPopup>().titleLabelKey.key						= "MaximumItem";
 			UIController.Instance.m_popup.GetComponent<UIPopup>().explanationLabelKey.key					= "MaximumItemExplan";
@@ -25,7 +25,7 @@ public class AngryStateButtonClick : MonoBehaviour
 	
 		if(need <= 0)
 		{
-			UIController.Instance.m_popup = (GameObject)NGUITools.AddChild(GameObject.Find("Popup Pos"), (Object) Resources.Load("NGUI UI/Prefeb/UI Popup Ok Cancel") as GameObject);
+			UIController.Instance.m_popup = NGUITools.AddChild(GameObject.Find("Popup Pos"), Resources.Load("NGUI UI/Prefeb/UI Popup Ok Cancel") as GameObject);
 			
 			UIController.Instance.m_popup.GetComponent<UIPopup>().titleLabelKey.key						= "AngryStateBuyTitle";
 			UIController.Instance.m_popup.GetComponent<UIPopup>().explanationLabel.text					=  Localization.instance.Get("AngryStateBuyExplan") + Localization.instance.Get("BuyCost") + " " + needCash;
@@ -40,7 +40,7 @@ public class AngryStateButtonClick : MonoBehaviour
 		}
 		else
 		{
-			UIController.Instance.m_popup = (GameObject)NGUITools.AddChild(GameObject.Find("Popup Pos"), (Object) Resources.Load("NGUI UI/Prefeb/UI Popup Ok Cancel") as GameObject);
+			UIController.Instance.m_popup = NGUITools.AddChild(GameObject.Find("Popup Pos"), Resources.Load("NGUI UI/Prefeb/UI Popup Ok Cancel") as GameObject);
 			
 			UIController.Instance.m_popup.GetComponent<UIPopup>().titleLabelKey.key						= "AngryStateBuyTitle";
 			UIController.Instance.m_popup.GetComponent<UIPopup>().explanationLabel.text					=  Localization.instance.Get("AngryStateBuyExplan") + Localization.instance.Get("BuyCost")  + " " + needCash
@@ -71,7 +71,7 @@ public class AngryStateButtonClick : MonoBehaviour
 			
 			DataManager.Instance.haveRuby.Value -= GameManager.Instance.ItemPrices(2);
 			
-			FiveRocksUnity.FiveRocks.TrackEvent("Economy", "UseRuby", "Item", "AngryState", "ruby", -GameManager.Instance.ItemPrices(2), null, 0, null, 0);
+			FiveRocksUnity.FiveRocks.TrackEvent("Economy", "UseRuby", "Item", "AngryState", "ruby", -GameManager.Instance.ItemPrices(2));
 		}
 	}
 	

@@ -15,7 +15,7 @@ public class UISkin : MonoBehaviour {
 	private int _skinMaxLevel;
 	// Use this for initialization
 	void Start () {
-		localization = global::Localization.instance;
+		localization = Localization.instance;
 		
 		m_dataManager = DataManager.Instance;
 		

@@ -39,9 +39,7 @@ public class UIQuest : MonoBehaviour {
 			
 			if(i < questManager.curQuestGoingNumber)
 			{
-				QuestManager.Quest currentQuest = questManager.questList[i];
-				
-				if(currentQuest.attribute == "DistanceQuestNew1")
+				if(questManager.questList[i].attribute == "DistanceQuestNew1")
 				{
 					this.quest += questManager.questList[i].amount + " / " + questManager.questList[i].amount;
 				}
