@@ -325,27 +325,27 @@ public class GameManager : MonoBehaviour {
     #region 캐릭터 별 추가 힘
     int nowLevelAdditionalForceVal = 6;
     switch(charMode) {
-      case 0:
+      case (int)ECharMode.GIANT_BABA:
         //기본
         m_punchForce += 90 + unlockLevel * nowLevelAdditionalForceVal;
         break;
-      case 1:
+      case (int)ECharMode.ZOMBIE_BABA:
         //토르의 망치
         m_punchForce += 105 + unlockLevel * nowLevelAdditionalForceVal;
         break;
-      case 2:
+      case (int)ECharMode.GOLEM_BABA:
         //톨비의 부메랑
         m_punchForce += 105 + unlockLevel * nowLevelAdditionalForceVal;
         break;
-      case 3:
+      case (int)ECharMode.SANTA_BABA:
         //도넛
         m_punchForce += 105 + unlockLevel * nowLevelAdditionalForceVal;
         break;
-      case 4:
+      case (int)ECharMode.GANG_BABA:
         //비비디
         m_punchForce += 120 + unlockLevel * nowLevelAdditionalForceVal;
         break;
-      case 5:
+      case (int)ECharMode.ROBOT_BABA:
         //라푼젤의 단죄
         m_punchForce += 120 + unlockLevel * nowLevelAdditionalForceVal;
         break;
@@ -483,7 +483,7 @@ public class GameManager : MonoBehaviour {
       DataManager.Instance._usingTimeMachineCount.Value++;
 
       //타임머신 사용할 때 생명이 추가로 늘어남
-      if (GameManager.Instance.lifeCount.Value < 3)
+      if (GameManager.Instance.lifeCount.Value < gameLife)
         GameManager.Instance.lifeCount.Value++;
 
       m_curAngryGuage = m_prevAngryGuage;

@@ -70,7 +70,7 @@ public class MammothManager : MonoBehaviour {
       int unlockLevel = DataManager.Instance.GetSkinUnlock(DataManager.Instance.curCharMode.Value) - 1;
 
       //비비디 추가 데미지
-      if (DataManager.Instance.curCharMode.Value == 4) {
+      if (DataManager.Instance.curCharMode.Value == (int)GameManager.ECharMode.GANG_BABA) {
         m_momothPower.x *= 1.02f + 0.02f * (unlockLevel > 4 ? 4 : unlockLevel);
       print(1.02f + 0.02f * (unlockLevel > 4 ? 4 : unlockLevel));
       print(m_momothPower.x);
@@ -104,7 +104,7 @@ public class MammothManager : MonoBehaviour {
       int unlockLevel = DataManager.Instance.GetSkinUnlock(DataManager.Instance.curCharMode.Value) - 1;
 
       //비비디 추가 데미지
-      if (DataManager.Instance.curCharMode.Value == 4)
+      if (DataManager.Instance.curCharMode.Value == (int)GameManager.ECharMode.GANG_BABA)
           m_momothPower.x *= 1.02f + 0.02f * (unlockLevel > 4 ? 4 : unlockLevel);
 
       for (int i = 0; i < 30; i++)

@@ -49,7 +49,7 @@ public class AngryPointNormal : MonoBehaviour
 			DataManager.Instance.haveRuby.Value += 3 * 3;
 			
 			// 여캐 스킬 4번. 분노 지점 획득 시 추가 획득
-			if(DataManager.Instance.curCharMode.Value == 3) {
+			if(DataManager.Instance.curCharMode.Value == (int)GameManager.ECharMode.SANTA_BABA) {
 				GameManager.Instance.getRuby.Value += 1 * 3;
 				DataManager.Instance.haveRuby.Value += 1 * 3;
 			}
@@ -59,7 +59,7 @@ public class AngryPointNormal : MonoBehaviour
 			DataManager.Instance.haveRuby.Value += 3;
 			
 			// 여캐 스킬 4번. 분노 지점 획득 시 추가 획득
-			if(DataManager.Instance.curCharMode.Value == 3) {
+			if(DataManager.Instance.curCharMode.Value == (int)GameManager.ECharMode.SANTA_BABA) {
 				GameManager.Instance.getRuby.Value += 1;
 				DataManager.Instance.haveRuby.Value += 1;
 			}
@@ -81,7 +81,7 @@ public class AngryPointNormal : MonoBehaviour
 		DataManager.Instance.haveRuby.Value += 3;
 		
 		// 여캐 스킬 4번. 분노 지점 획득 시 추가 획득
-		if(DataManager.Instance.curCharMode.Value == 3) {
+		if(DataManager.Instance.curCharMode.Value == (int)GameManager.ECharMode.SANTA_BABA) {
 			GameManager.Instance.getRuby.Value += 1;
 			DataManager.Instance.haveRuby.Value += 1;
 		}

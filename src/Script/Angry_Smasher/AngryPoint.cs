@@ -32,7 +32,7 @@ public class AngryPoint : MonoBehaviour {
 			if(Random.Range(1,11) <= DataManager.Instance.moreRubySkillLevel.Value) {
 				GameManager.Instance.getRuby.Value += 6;
 				DataManager.Instance.haveRuby.Value += 6;
-				if(DataManager.Instance.curCharMode.Value == 3) {
+				if(DataManager.Instance.curCharMode.Value == (int)GameManager.ECharMode.SANTA_BABA) {
 					GameManager.Instance.getRuby.Value += 2;
 					DataManager.Instance.haveRuby.Value += 2;
 				}
@@ -44,7 +44,7 @@ public class AngryPoint : MonoBehaviour {
 			} else {
 				GameManager.Instance.getRuby.Value += 3;
 				DataManager.Instance.haveRuby.Value += 3;
-				if(DataManager.Instance.curCharMode.Value == 3) {
+				if(DataManager.Instance.curCharMode.Value == (int)GameManager.ECharMode.SANTA_BABA) {
 					GameManager.Instance.getRuby.Value += 1;
 					DataManager.Instance.haveRuby.Value += 1;
 				}

@@ -48,7 +48,7 @@ public class UIStore : MonoBehaviour {
 		    gameObject.GetComponent<TweenPosition>().Reset();
 		    gameObject.GetComponent<TweenPosition>().Play(true);
 
-		    m_taps[0].GetComponent<UIToggle>().value = true;
+		    m_taps[(int)ETap.skill].GetComponent<UIToggle>().value = true;
 		    for(int i = 0; i < m_taps.Length; ++i)
 		    {
 		    	if(m_taps[i].GetComponent<UIToggle>().value)

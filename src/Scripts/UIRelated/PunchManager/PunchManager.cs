@@ -250,7 +250,7 @@ public class PunchManager : MonoBehaviour {
 
 				}
 
-				if(DataManager.Instance.curCharMode.Value == 2 || DataManager.Instance.curCharMode.Value == 5)
+				if(DataManager.Instance.curCharMode.Value == (int)GameManager.ECharMode.GOLEM_BABA || DataManager.Instance.curCharMode.Value == (int)GameManager.ECharMode.ROBOT_BABA)
 				{
 					total = 112+2*(tempUpgradeAngryGageMax>4?4:tempUpgradeAngryGageMax);//4단계까지만 강화
 				}
@@ -302,7 +302,7 @@ public class PunchManager : MonoBehaviour {
 				}
 				else if(GameManager.Instance.m_isAngryBABA == true)
 				{
-					if(DataManager.Instance.curCharMode.Value == 2 || DataManager.Instance.curCharMode.Value == 5)
+					if(DataManager.Instance.curCharMode.Value == (int)GameManager.ECharMode.GOLEM_BABA || DataManager.Instance.curCharMode.Value == (int)GameManager.ECharMode.ROBOT_BABA)
 					{
 						addForce = 1.0f;
 					}
@@ -326,25 +326,25 @@ public class PunchManager : MonoBehaviour {
 
 			if(collider.name == "Meteo Parent")
 			{
-				if(DataManager.Instance.curCharMode.Value == 0)
+				if(DataManager.Instance.curCharMode.Value == (int)GameManager.ECharMode.GIANT_BABA)
 				{
 					DataManager.Instance._punchingMeteoGiantBABACount.Value ++;
 				}
-				else if(DataManager.Instance.curCharMode.Value == 5)
+				else if(DataManager.Instance.curCharMode.Value == (int)GameManager.ECharMode.ROBOT_BABA)
 				{
 					DataManager.Instance._punchingMetaoRobotBABACount.Value ++;
 				}
 			}
 			else if(collider.name == "UFO Parent")
 			{
-				if(DataManager.Instance.curCharMode.Value == 1)
+				if(DataManager.Instance.curCharMode.Value == (int)GameManager.ECharMode.ZOMBIE_BABA)
 				{
 					DataManager.Instance._punchingUFOZombieBABACount.Value ++;
 				}
 			}
 			else if(collider.name == "Bug Parent")
 			{
-				if(DataManager.Instance.curCharMode.Value ==2)
+				if(DataManager.Instance.curCharMode.Value == (int)GameManager.ECharMode.GOLEM_BABA)
 				{
 					DataManager.Instance._punchingBugGolemBABACount.Value ++;
 				}
@@ -352,14 +352,14 @@ public class PunchManager : MonoBehaviour {
 			}
 			else if(collider.name == "Drum Parent")
 			{
-				if(DataManager.Instance.curCharMode.Value ==3)
+				if(DataManager.Instance.curCharMode.Value == (int)GameManager.ECharMode.SANTA_BABA)
 				{
 					DataManager.Instance._punchingWasteSantaBABACount.Value ++;
 				}
 			}
 			else if(collider.name == "Roket1 Parent" || collider.name == "Roket2 Parent")
 			{
-				if(DataManager.Instance.curCharMode.Value ==4)
+				if(DataManager.Instance.curCharMode.Value == (int)GameManager.ECharMode.GANG_BABA)
 				{
 					DataManager.Instance._punchingMissileGangBABACount.Value ++;
 				}

@@ -6,7 +6,7 @@ public class GiantBABACheckboxClick : MonoBehaviour {
 	private void OnClick() {
 		SoundManager.Instance.PlayEffect(SoundManager.EEffect.UIClick);
 
-		int index = 0;	// 체크리스트 인덱스.
+		int index = (int)GameManager.ECharMode.GIANT_BABA;	// 체크리스트 인덱스.
 		int price = 0;	// 해금 가격.
 
 		// 캐릭터가 한 번이라도 잠금해제된 적이 있으면 5 이상의 숫자로 나옴.
@@ -61,7 +61,7 @@ public class GiantBABACheckboxClick : MonoBehaviour {
 		SoundManager.Instance.PlayEffect(SoundManager.EEffect.UIClick);
 		
 		if(state == UIPopupState.SUBMIT) {
-			int index = 0;	// 체크리스트 인덱스.
+			int index = (int)GameManager.ECharMode.GIANT_BABA;	// 체크리스트 인덱스.
 			FiveRocksUnity.FiveRocks.TrackEvent("Economy", "UseRuby", "Character", "Giant", "ruby", 
 						-GameManager.Instance.CharUnLockPrices(index, DataManager.Instance.GetSkinUnlock(index)));
 			DataManager.Instance.haveRuby.Value -= GameManager.Instance.CharUnLockPrices(index, DataManager.Instance.GetSkinUnlock(index));

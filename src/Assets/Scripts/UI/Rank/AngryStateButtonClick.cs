@@ -6,7 +6,7 @@ public class AngryStateButtonClick : MonoBehaviour
 	{
 		SoundManager.Instance.PlayEffect(SoundManager.EEffect.UIClick);
 		
-		int needCash = GameManager.Instance.ItemPrices(2);
+		int needCash = GameManager.Instance.ItemPrices((int)UIItem.EItem.AngryState);
 		
 		int need = needCash - DataManager.Instance.haveRuby.Value;
 	
@@ -69,9 +69,9 @@ public class AngryStateButtonClick : MonoBehaviour
 		{
 			DataManager.Instance.angryModeItemCount.Value += 1;
 			
-			DataManager.Instance.haveRuby.Value -= GameManager.Instance.ItemPrices(2);
+			DataManager.Instance.haveRuby.Value -= GameManager.Instance.ItemPrices((int)UIItem.EItem.AngryState);
 			
-			FiveRocksUnity.FiveRocks.TrackEvent("Economy", "UseRuby", "Item", "AngryState", "ruby", -GameManager.Instance.ItemPrices(2));
+			FiveRocksUnity.FiveRocks.TrackEvent("Economy", "UseRuby", "Item", "AngryState", "ruby", -GameManager.Instance.ItemPrices((int)UIItem.EItem.AngryState));
 		}
 	}
 	

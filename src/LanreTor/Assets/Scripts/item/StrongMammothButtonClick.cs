@@ -4,7 +4,7 @@ public class StrongMammothButtonClick : MonoBehaviour {
 
 	void OnClick(){
 		SoundManager.Instance.PlayEffect(SoundManager.EEffect.UIClick);
-		int cost = GameManager.Instance.ItemPrices(1);
+		int cost = GameManager.Instance.ItemPrices((int)UIItem.EItem.StrongMammoth);
 		int need = cost - DataManager.Instance.haveRuby.Value;	
 		
 		//맥시멈 도달시
@@ -60,11 +60,11 @@ public class StrongMammothButtonClick : MonoBehaviour {
 		if(state == UIPopupState.SUBMIT)
 		{
 			++DataManager.Instance.mammothPowerUpItemCount.Value;
-			DataManager.Instance.haveRuby.Value -= GameManager.Instance.ItemPrices(1);
+			DataManager.Instance.haveRuby.Value -= GameManager.Instance.ItemPrices((int)UIItem.EItem.StrongMammoth);
 
 			FiveRocksUnity.FiveRocks.TrackEvent("Economy", "UseRuby", "Item", "Mammoth", 
 			                                    "ruby",
-			                                    -(GameManager.Instance.ItemPrices(1)));
+			                                    -(GameManager.Instance.ItemPrices((int)UIItem.EItem.StrongMammoth)));
 		}
 	}
 	

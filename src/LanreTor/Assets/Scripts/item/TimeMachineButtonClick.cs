@@ -4,7 +4,7 @@ public class TimeMachineButtonClick : MonoBehaviour {
 
 	void OnClick(){
 		SoundManager.Instance.PlayEffect(SoundManager.EEffect.UIClick);
-		int cost = GameManager.Instance.ItemPrices(0);
+		int cost = GameManager.Instance.ItemPrices((int)UIItem.EItem.TimeMachine);
 		int need = cost - DataManager.Instance.haveRuby.Value;	
 
 		//맥시멈 도달시
@@ -60,11 +60,11 @@ public class TimeMachineButtonClick : MonoBehaviour {
 		if(state == UIPopupState.SUBMIT)
 		{
 			++DataManager.Instance.timeMachineItemCount.Value;
-			DataManager.Instance.haveRuby.Value -= GameManager.Instance.ItemPrices(0);
+			DataManager.Instance.haveRuby.Value -= GameManager.Instance.ItemPrices((int)UIItem.EItem.TimeMachine);
 
 			FiveRocksUnity.FiveRocks.TrackEvent("Economy", "UseRuby", "Item", "TimeMachine", 
 			                                    "ruby",
-			                                    -(GameManager.Instance.ItemPrices(0)));
+			                                    -(GameManager.Instance.ItemPrices((int)UIItem.EItem.TimeMachine)));
 		}
 	}
 

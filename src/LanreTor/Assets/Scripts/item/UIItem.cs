@@ -22,11 +22,11 @@ public class UIItem : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		for(int i = 0 ; i < m_items.Length ; i++){
-			if( i == 0){
+			if( i == (int)EItem.TimeMachine){
 				m_itemCount = DataManager.Instance.timeMachineItemCount.GetDisplayValue;
-			}else if( i == 1 ){
+			}else if( i == (int)EItem.StrongMammoth){
 				m_itemCount = DataManager.Instance.mammothPowerUpItemCount.GetDisplayValue;
-			}else if( i == 2 ){
+			}else if( i == (int)EItem.AngryState){
 				m_itemCount = DataManager.Instance.angryModeItemCount.GetDisplayValue;
 			}
 

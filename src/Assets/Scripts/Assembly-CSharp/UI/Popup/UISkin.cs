@@ -98,7 +98,7 @@ public class UISkin : MonoBehaviour {
 			
 			switch(i)
 			{
-			case 0: //기간트베바
+			case (int)GameManager.ECharMode.GIANT_BABA: //기간트베바
 				
 				increase = 6;
 				
@@ -106,7 +106,7 @@ public class UISkin : MonoBehaviour {
 				
 				break;
 				
-			case 1: //좀비베바
+			case (int)GameManager.ECharMode.ZOMBIE_BABA: //좀비베바
 				
 				increase = 6;
 				
@@ -114,7 +114,7 @@ public class UISkin : MonoBehaviour {
 				
 				break;
 
-			case 2: //골렘베바
+			case (int)GameManager.ECharMode.GOLEM_BABA: //골렘베바
 				
 				increase = 6;
 				
@@ -127,7 +127,7 @@ public class UISkin : MonoBehaviour {
 				
 				break;
 				
-			case 3: //산타베바
+			case (int)GameManager.ECharMode.SANTA_BABA: //산타베바
 				
 				increase = 6;
 				
@@ -140,7 +140,7 @@ public class UISkin : MonoBehaviour {
 				
 				break;
 				
-			case 4: //껭돌베바
+			case (int)GameManager.ECharMode.GANG_BABA: //껭돌베바
 				
 				increase = 6;
 				
@@ -153,7 +153,7 @@ public class UISkin : MonoBehaviour {
 				
 				break;
 				
-			case 5: //로봇베바
+			case (int)GameManager.ECharMode.ROBOT_BABA: //로봇베바
 				
 				increase = 6;
 				
@@ -191,32 +191,32 @@ public class UISkin : MonoBehaviour {
 	
 	public void OnClickGientBABA()
 	{
-		ClickSkin(0);
+		ClickSkin((int)GameManager.ECharMode.GIANT_BABA);
 	}
 	
 	public void OnClickZombieBABA()
 	{
-		ClickSkin(1);
+		ClickSkin((int)GameManager.ECharMode.ZOMBIE_BABA);
 	}
 	
 	public void OnClickGolemBABA()
 	{
-		ClickSkin(2);
+		ClickSkin((int)GameManager.ECharMode.GOLEM_BABA);
 	}
 	
 	public void OnClickSantaBABA()
 	{
-		ClickSkin(3);
+		ClickSkin((int)GameManager.ECharMode.SANTA_BABA);
 	}
 	
 	public void OnClickGangBABA()
 	{
-		ClickSkin(4);
+		ClickSkin((int)GameManager.ECharMode.GANG_BABA);
 	}
 	
 	public void OnClickRobotBABA()
 	{
-		ClickSkin(5);
+		ClickSkin((int)GameManager.ECharMode.ROBOT_BABA);
 	}
 	
 	void ClickSkin(int a_charMode)
@@ -236,42 +236,42 @@ public class UISkin : MonoBehaviour {
 		
 		switch (m_charMode)
 		{
-		case 0:
+		case (int)GameManager.ECharMode.GIANT_BABA:
 			buyTitle = "GiantBABABuyTitle";
 			
 			buyExplan = "GiantBABABuyExplan";
 			
 			break;
 			
-		case 1:
+		case (int)GameManager.ECharMode.ZOMBIE_BABA:
 			buyTitle = "ZombieBABABuyTitle";
 			
 			buyExplan = "ZombieBABABuyExplan";
 			
 			break;
 			
-		case 2:
+		case (int)GameManager.ECharMode.GOLEM_BABA:
 			buyTitle = "GolemBABABuyTitle";
 			
 			buyExplan = "GolemBABABuyExplan";
 			
 			break;
 			
-		case 3:
+		case (int)GameManager.ECharMode.SANTA_BABA:
 			buyTitle = "SantaBABABuyTitle";
 			
 			buyExplan = "SantaBABABuyExplan";
 			
 			break;
 			
-		case 4:
+		case (int)GameManager.ECharMode.GANG_BABA:
 			buyTitle = "GangBABABuyTitle";
 			
 			buyExplan = "GangBABABuyExplan";
 			
 			break;
 			
-		case 5:
+		case (int)GameManager.ECharMode.ROBOT_BABA:
 			buyTitle = "RobotBABABuyTitle";
 			
 			buyExplan = "RobotBABABuyExplan";
@@ -335,32 +335,32 @@ public class UISkin : MonoBehaviour {
 			
 			switch(m_charMode)
 			{
-			case 0:
+			case (int)GameManager.ECharMode.GIANT_BABA:
 				charaName = "Giant";
 				
 				break;
 				
-			case 1:
+			case (int)GameManager.ECharMode.ZOMBIE_BABA:
 				charaName = "Zombie";
 				
 				break;
 				
-			case 2:
+			case (int)GameManager.ECharMode.GOLEM_BABA:
 				charaName = "Golem";
 				
 				break;
 				
-			case 3:
+			case (int)GameManager.ECharMode.SANTA_BABA:
 				charaName = "Santa";
 				
 				break;
 				
-			case 4:
+			case (int)GameManager.ECharMode.GANG_BABA:
 				charaName = "Gang";
 				
 				break;
 				
-			case 5:
+			case (int)GameManager.ECharMode.ROBOT_BABA:
 				charaName = "Robot";
 				
 				break;
