@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 10 to 16: a game from the store's Start to the game-over screen.
+// Play: a game from the store's Start to the game-over screen.
 public class PlayTests
 {
 	// a meteor comes down at 12 units a second and touches BABA's fist at x = 5.5; the punch (the "go"

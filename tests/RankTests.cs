@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 3, 4 and 16's registration: the weekly ranking on the rank screen, against the rank server stand-in.
+// The weekly ranking on the rank screen, and the game over registering a new best, against the rank server stand-in.
 public class RankTests
 {
 	// count players p01.. (PlayerNN): p01 is first by sum distance and last by best distance; then the extra entries

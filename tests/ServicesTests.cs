@@ -2,7 +2,7 @@ using GoogleMobileAds.Api;
 using UnityEngine;
 using Xunit;
 
-// Jobs 18 to 21: ads, analytics, social and the Android calls, and the rewards the phone's Java side may send (tests only).
+// Ads, analytics, social and the Android calls, and the rewards the phone's Java side may send (tests only).
 public class ServicesTests
 {
 	static bool BannerShown => BannerView.Current.IsVisible;

@@ -4,7 +4,7 @@ using UnityEngine;
 using Object = UnityEngine.Object;
 using Xunit;
 
-// Jobs 1, 2, 17 and 22: the start, the main menu, the saved game, the scene's own scripts.
+// The start, the main menu, the saved game, the scene's own scripts.
 public class StartTests
 {
 	[Fact]

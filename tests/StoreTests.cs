@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-// Jobs 5 to 9: the store screen as the start builds it - skills, items, BABAs, its tabs and lists, in-app purchases.
+// The store screen as the start builds it - skills, items, BABAs, its tabs and lists, in-app purchases.
 public class StoreTests
 {
 	// the store as a user reaches it: main menu, Start (the rank screen, no server here), Ready;

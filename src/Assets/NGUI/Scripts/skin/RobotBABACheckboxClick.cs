@@ -17,9 +17,9 @@ public class RobotBABACheckboxClick : MonoBehaviour {
 		int remain = price - DataManager.Instance.haveRuby.Value;	// 몇 루비 부족한지.
 
 		if(DataManager.Instance.GetSkinUnlock(index) >= 1) {	// 이미 해금됐으면
-			// 현재 질드랑 다른 저드면
+			// 현재 모드랑 다른 모드면
 			if(DataManager.Instance.curCharMode.Value != index) {
-				gameObject.GetComponent<UIToggle>(). value = true;
+				gameObject.GetComponent<UIToggle>().value = true;
 				
 				DataManager.Instance.curCharMode.Value = index;
 				Destroy(BabaManager.Instance.m_baba);
@@ -69,7 +69,7 @@ public class RobotBABACheckboxClick : MonoBehaviour {
 
 			GameObject.Find("Skin Panel").GetComponent<UISkin>().SaveSkinUnlockState();
 
-			gameObject.GetComponent<UIToggle>(). value = true;
+			gameObject.GetComponent<UIToggle>().value = true;
 			DataManager.Instance.curCharMode.Value = index;
 			Destroy(BabaManager.Instance.m_baba);
 		}
