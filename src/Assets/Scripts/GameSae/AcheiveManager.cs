@@ -54,37 +54,37 @@ public class AcheiveManager : MonoBehaviour {
     {
         Instance.m_gameManager = GameManager.Instance;
 
-        AcheiveAdd(_acheiveNames[(int)EAcheive.ClashPelican], 0, 300);
-        AcheiveAdd(_acheiveNames[(int)EAcheive.ClashTurtle], 0, 300);
-        AcheiveAdd(_acheiveNames[(int)EAcheive.ClashRay], 0, 300);
-        AcheiveAdd(_acheiveNames[(int)EAcheive.ClashMammoth], 0, 300);
-        AcheiveAdd(_acheiveNames[(int)EAcheive.PunchingMoon], 0, 25);
-        AcheiveAdd(_acheiveNames[(int)EAcheive.PunchingJupiter], 0, 25);
-        AcheiveAdd(_acheiveNames[(int)EAcheive.PunchingRay], 0, 25);
-        AcheiveAdd(_acheiveNames[(int)EAcheive.UsingStrongMammoth], 0, 25);
-        AcheiveAdd(_acheiveNames[(int)EAcheive.UsingTimeMachine], 0, 25);
-        AcheiveAdd(_acheiveNames[(int)EAcheive.UsingAngryState], 0, 25);
-        AcheiveAdd(_acheiveNames[(int)EAcheive.PunchingMeteoGiantBABA], 0, 100);
-        AcheiveAdd(_acheiveNames[(int)EAcheive.PunchingUFOZombieBABA], 0, 100);
-        AcheiveAdd(_acheiveNames[(int)EAcheive.PunchingBugGolemBABA], 0, 100);
-        AcheiveAdd(_acheiveNames[(int)EAcheive.PunchingWasteSantaBABA], 0, 100);
-        AcheiveAdd(_acheiveNames[(int)EAcheive.PunchingMissileGangBABA], 0, 100);
-        AcheiveAdd(_acheiveNames[(int)EAcheive.PunchingMetaoRobotBABA], 0, 100);
-        AcheiveAdd(_acheiveNames[(int)EAcheive.LevelUpAllSkill], 0, 5);
-        AcheiveAdd(_acheiveNames[(int)EAcheive.LevelUpAllSkill], 1, 10);
-        AcheiveAdd(_acheiveNames[(int)EAcheive.BuyAllSkin], 0, 6);
-        AcheiveAdd(_acheiveNames[(int)EAcheive.LevelUpAllSkin], 0, 5);
+        AcheiveAdd(GetAcheiveName(EAcheive.ClashPelican), 0, 300);
+        AcheiveAdd(GetAcheiveName(EAcheive.ClashTurtle), 0, 300);
+        AcheiveAdd(GetAcheiveName(EAcheive.ClashRay), 0, 300);
+        AcheiveAdd(GetAcheiveName(EAcheive.ClashMammoth), 0, 300);
+        AcheiveAdd(GetAcheiveName(EAcheive.PunchingMoon), 0, 25);
+        AcheiveAdd(GetAcheiveName(EAcheive.PunchingJupiter), 0, 25);
+        AcheiveAdd(GetAcheiveName(EAcheive.PunchingRay), 0, 25);
+        AcheiveAdd(GetAcheiveName(EAcheive.UsingStrongMammoth), 0, 25);
+        AcheiveAdd(GetAcheiveName(EAcheive.UsingTimeMachine), 0, 25);
+        AcheiveAdd(GetAcheiveName(EAcheive.UsingAngryState), 0, 25);
+        AcheiveAdd(GetAcheiveName(EAcheive.PunchingMeteoGiantBABA), 0, 100);
+        AcheiveAdd(GetAcheiveName(EAcheive.PunchingUFOZombieBABA), 0, 100);
+        AcheiveAdd(GetAcheiveName(EAcheive.PunchingBugGolemBABA), 0, 100);
+        AcheiveAdd(GetAcheiveName(EAcheive.PunchingWasteSantaBABA), 0, 100);
+        AcheiveAdd(GetAcheiveName(EAcheive.PunchingMissileGangBABA), 0, 100);
+        AcheiveAdd(GetAcheiveName(EAcheive.PunchingMetaoRobotBABA), 0, 100);
+        AcheiveAdd(GetAcheiveName(EAcheive.LevelUpAllSkill), 0, 5);
+        AcheiveAdd(GetAcheiveName(EAcheive.LevelUpAllSkill), 1, 10);
+        AcheiveAdd(GetAcheiveName(EAcheive.BuyAllSkin), 0, 6);
+        AcheiveAdd(GetAcheiveName(EAcheive.LevelUpAllSkin), 0, 5);
 
-        AcheiveAdd(_acheiveNames[(int)EAcheive.ClashPelican], 1, 1000);
-        AcheiveAdd(_acheiveNames[(int)EAcheive.ClashTurtle], 1, 1000);
-        AcheiveAdd(_acheiveNames[(int)EAcheive.ClashRay], 1, 1000);
-        AcheiveAdd(_acheiveNames[(int)EAcheive.ClashMammoth], 1, 1000);
-        AcheiveAdd(_acheiveNames[(int)EAcheive.PunchingMoon], 1, 100);
-        AcheiveAdd(_acheiveNames[(int)EAcheive.PunchingJupiter], 1, 100);
-        AcheiveAdd(_acheiveNames[(int)EAcheive.PunchingRay], 1, 100);
-        AcheiveAdd(_acheiveNames[(int)EAcheive.UsingStrongMammoth], 1, 100);
-        AcheiveAdd(_acheiveNames[(int)EAcheive.UsingTimeMachine], 1, 100);
-        AcheiveAdd(_acheiveNames[(int)EAcheive.UsingAngryState], 1, 100);
+        AcheiveAdd(GetAcheiveName(EAcheive.ClashPelican), 1, 1000);
+        AcheiveAdd(GetAcheiveName(EAcheive.ClashTurtle), 1, 1000);
+        AcheiveAdd(GetAcheiveName(EAcheive.ClashRay), 1, 1000);
+        AcheiveAdd(GetAcheiveName(EAcheive.ClashMammoth), 1, 1000);
+        AcheiveAdd(GetAcheiveName(EAcheive.PunchingMoon), 1, 100);
+        AcheiveAdd(GetAcheiveName(EAcheive.PunchingJupiter), 1, 100);
+        AcheiveAdd(GetAcheiveName(EAcheive.PunchingRay), 1, 100);
+        AcheiveAdd(GetAcheiveName(EAcheive.UsingStrongMammoth), 1, 100);
+        AcheiveAdd(GetAcheiveName(EAcheive.UsingTimeMachine), 1, 100);
+        AcheiveAdd(GetAcheiveName(EAcheive.UsingAngryState), 1, 100);
 
         InvokeRepeating("AcheiveCheck", 0, 1);
     }
@@ -119,7 +119,7 @@ public class AcheiveManager : MonoBehaviour {
         for(int i = 0; i < _acheivetList.Count; i++)
         {
             // attack Class
-            if (_acheivetList[i].attribute == _acheiveNames[(int)EAcheive.PunchingMoon])
+            if (_acheivetList[i].attribute == GetAcheiveName(EAcheive.PunchingMoon))
             {
                 _acheivetList[i].curAmount = DataManager.Instance._punchingMoonCount.Value;
                 if (PlayerPrefs.GetInt(_acheivetList[i].name) == 0 && _acheivetList[i].curAmount >= _acheivetList[i].amount)
@@ -128,7 +128,7 @@ public class AcheiveManager : MonoBehaviour {
                     DataManager.Instance._achevieCount.Value++;
                 }
             }
-            else if (_acheivetList[i].attribute == _acheiveNames[(int)EAcheive.PunchingJupiter])
+            else if (_acheivetList[i].attribute == GetAcheiveName(EAcheive.PunchingJupiter))
             {
                 _acheivetList[i].curAmount = DataManager.Instance._punchingJupiterCount.Value;
                 if (PlayerPrefs.GetInt(_acheivetList[i].name) == 0 && _acheivetList[i].curAmount >= _acheivetList[i].amount)
@@ -137,7 +137,7 @@ public class AcheiveManager : MonoBehaviour {
                     DataManager.Instance._achevieCount.Value++;
                 }
             }
-            else if (_acheivetList[i].attribute == _acheiveNames[(int)EAcheive.PunchingRay])
+            else if (_acheivetList[i].attribute == GetAcheiveName(EAcheive.PunchingRay))
             {
                 _acheivetList[i].curAmount = DataManager.Instance._punchingRayCount.Value;
                 if (PlayerPrefs.GetInt(_acheivetList[i].name) == 0 && _acheivetList[i].curAmount >= _acheivetList[i].amount)
@@ -146,7 +146,7 @@ public class AcheiveManager : MonoBehaviour {
                     DataManager.Instance._achevieCount.Value++;
                 }
             }
-            else if (_acheivetList[i].attribute == _acheiveNames[(int)EAcheive.UsingStrongMammoth])
+            else if (_acheivetList[i].attribute == GetAcheiveName(EAcheive.UsingStrongMammoth))
             {
                 _acheivetList[i].curAmount = DataManager.Instance._usingStrongMammothCount.Value;
                 if (PlayerPrefs.GetInt(_acheivetList[i].name) == 0 && _acheivetList[i].curAmount >= _acheivetList[i].amount)
@@ -155,7 +155,7 @@ public class AcheiveManager : MonoBehaviour {
                     DataManager.Instance._achevieCount.Value++;
                 }
             }
-            else if (_acheivetList[i].attribute == _acheiveNames[(int)EAcheive.UsingTimeMachine])
+            else if (_acheivetList[i].attribute == GetAcheiveName(EAcheive.UsingTimeMachine))
             {
                 _acheivetList[i].curAmount = DataManager.Instance._usingTimeMachineCount.Value;
                 if (PlayerPrefs.GetInt(_acheivetList[i].name) == 0 && _acheivetList[i].curAmount >= _acheivetList[i].amount)
@@ -164,7 +164,7 @@ public class AcheiveManager : MonoBehaviour {
                     DataManager.Instance._achevieCount.Value++;
                 }
             }
-            else if (_acheivetList[i].attribute == _acheiveNames[(int)EAcheive.UsingAngryState])
+            else if (_acheivetList[i].attribute == GetAcheiveName(EAcheive.UsingAngryState))
             {
                 _acheivetList[i].curAmount = DataManager.Instance._usingAngryStateCount.Value;
                 if (PlayerPrefs.GetInt(_acheivetList[i].name) == 0 && _acheivetList[i].curAmount >= _acheivetList[i].amount)
@@ -175,7 +175,7 @@ public class AcheiveManager : MonoBehaviour {
             }
 
             // Defence Class
-            if (_acheivetList[i].attribute == _acheiveNames[(int)EAcheive.ClashMammoth])
+            if (_acheivetList[i].attribute == GetAcheiveName(EAcheive.ClashMammoth))
             {
                 _acheivetList[i].curAmount = DataManager.Instance._clashMammothCount.Value;
                 if (PlayerPrefs.GetInt(_acheivetList[i].name) == 0 && _acheivetList[i].curAmount >= _acheivetList[i].amount)
@@ -184,7 +184,7 @@ public class AcheiveManager : MonoBehaviour {
                     DataManager.Instance._achevieCount.Value++;
                 }
             }
-            else if (_acheivetList[i].attribute == _acheiveNames[(int)EAcheive.ClashPelican])
+            else if (_acheivetList[i].attribute == GetAcheiveName(EAcheive.ClashPelican))
             {
                 _acheivetList[i].curAmount = DataManager.Instance._clashPelicanCount.Value;
                 if (PlayerPrefs.GetInt(_acheivetList[i].name) == 0 && _acheivetList[i].curAmount >= _acheivetList[i].amount)
@@ -193,7 +193,7 @@ public class AcheiveManager : MonoBehaviour {
                     DataManager.Instance._achevieCount.Value++;
                 }
             }
-            else if (_acheivetList[i].attribute == _acheiveNames[(int)EAcheive.ClashTurtle])
+            else if (_acheivetList[i].attribute == GetAcheiveName(EAcheive.ClashTurtle))
             {
                 _acheivetList[i].curAmount = DataManager.Instance._clashTurtleCount.Value;
                 if (PlayerPrefs.GetInt(_acheivetList[i].name) == 0 && _acheivetList[i].curAmount >= _acheivetList[i].amount)
@@ -202,7 +202,7 @@ public class AcheiveManager : MonoBehaviour {
                     DataManager.Instance._achevieCount.Value++;
                 }
             }
-            else if (_acheivetList[i].attribute == _acheiveNames[(int)EAcheive.ClashRay])
+            else if (_acheivetList[i].attribute == GetAcheiveName(EAcheive.ClashRay))
             {
                 _acheivetList[i].curAmount = DataManager.Instance._clashRayCount.Value;
                 if (PlayerPrefs.GetInt(_acheivetList[i].name) == 0 && _acheivetList[i].curAmount >= _acheivetList[i].amount)
@@ -213,7 +213,7 @@ public class AcheiveManager : MonoBehaviour {
             }
 
             // Defeat BABA Class
-            if (_acheivetList[i].attribute == _acheiveNames[(int)EAcheive.PunchingMeteoGiantBABA])
+            if (_acheivetList[i].attribute == GetAcheiveName(EAcheive.PunchingMeteoGiantBABA))
             {
                 _acheivetList[i].curAmount = DataManager.Instance._punchingMeteoGiantBABACount.Value;
                 if (PlayerPrefs.GetInt(_acheivetList[i].name) == 0 && _acheivetList[i].curAmount >= _acheivetList[i].amount)
@@ -222,7 +222,7 @@ public class AcheiveManager : MonoBehaviour {
                     DataManager.Instance._achevieCount.Value++;
                 }
             }
-            else if (_acheivetList[i].attribute == _acheiveNames[(int)EAcheive.PunchingUFOZombieBABA])
+            else if (_acheivetList[i].attribute == GetAcheiveName(EAcheive.PunchingUFOZombieBABA))
             {
                 _acheivetList[i].curAmount = DataManager.Instance._punchingUFOZombieBABACount.Value;
                 if (PlayerPrefs.GetInt(_acheivetList[i].name) == 0 && _acheivetList[i].curAmount >= _acheivetList[i].amount)
@@ -231,7 +231,7 @@ public class AcheiveManager : MonoBehaviour {
                     DataManager.Instance._achevieCount.Value++;
                 }
             }
-            else if (_acheivetList[i].attribute == _acheiveNames[(int)EAcheive.PunchingBugGolemBABA])
+            else if (_acheivetList[i].attribute == GetAcheiveName(EAcheive.PunchingBugGolemBABA))
             {
                 _acheivetList[i].curAmount = DataManager.Instance._punchingBugGolemBABACount.Value;
                 if (PlayerPrefs.GetInt(_acheivetList[i].name) == 0 && _acheivetList[i].curAmount >= _acheivetList[i].amount)
@@ -240,7 +240,7 @@ public class AcheiveManager : MonoBehaviour {
                     DataManager.Instance._achevieCount.Value++;
                 }
             }
-            else if (_acheivetList[i].attribute == _acheiveNames[(int)EAcheive.PunchingWasteSantaBABA])
+            else if (_acheivetList[i].attribute == GetAcheiveName(EAcheive.PunchingWasteSantaBABA))
             {
                 _acheivetList[i].curAmount = DataManager.Instance._punchingWasteSantaBABACount.Value;
                 if (PlayerPrefs.GetInt(_acheivetList[i].name) == 0 && _acheivetList[i].curAmount >= _acheivetList[i].amount)
@@ -249,7 +249,7 @@ public class AcheiveManager : MonoBehaviour {
                     DataManager.Instance._achevieCount.Value++;
                 }
             }
-            else if (_acheivetList[i].attribute == _acheiveNames[(int)EAcheive.PunchingMissileGangBABA])
+            else if (_acheivetList[i].attribute == GetAcheiveName(EAcheive.PunchingMissileGangBABA))
             {
                 _acheivetList[i].curAmount = DataManager.Instance._punchingMissileGangBABACount.Value;
                 if (PlayerPrefs.GetInt(_acheivetList[i].name) == 0 && _acheivetList[i].curAmount >= _acheivetList[i].amount)
@@ -258,7 +258,7 @@ public class AcheiveManager : MonoBehaviour {
                     DataManager.Instance._achevieCount.Value++;
                 }
             }
-            else if (_acheivetList[i].attribute == _acheiveNames[(int)EAcheive.PunchingMetaoRobotBABA])
+            else if (_acheivetList[i].attribute == GetAcheiveName(EAcheive.PunchingMetaoRobotBABA))
             {
                 _acheivetList[i].curAmount = DataManager.Instance._punchingMetaoRobotBABACount.Value;
                 if (PlayerPrefs.GetInt(_acheivetList[i].name) == 0 && _acheivetList[i].curAmount >= _acheivetList[i].amount)
@@ -269,7 +269,7 @@ public class AcheiveManager : MonoBehaviour {
             }
 
             // etc
-            if (_acheivetList[i].attribute == _acheiveNames[(int)EAcheive.LevelUpAllSkill])
+            if (_acheivetList[i].attribute == GetAcheiveName(EAcheive.LevelUpAllSkill))
             {
                 _acheivetList[i].curAmount = DataManager.Instance.powerSkillLevel.Value;
                 if(DataManager.Instance.bounceSkillLevel.Value < _acheivetList[i].curAmount)
@@ -288,7 +288,7 @@ public class AcheiveManager : MonoBehaviour {
                     DataManager.Instance._achevieCount.Value++;
                 }
             }
-            else if (_acheivetList[i].attribute == _acheiveNames[(int)EAcheive.BuyAllSkin])
+            else if (_acheivetList[i].attribute == GetAcheiveName(EAcheive.BuyAllSkin))
             {
                 _acheivetList[i].curAmount = 0;
                 for (int count = 0; count < _acheivetList[i].amount; count++)                
@@ -305,7 +305,7 @@ public class AcheiveManager : MonoBehaviour {
                     DataManager.Instance._achevieCount.Value++;
                 }
             }
-            else if (_acheivetList[i].attribute == _acheiveNames[(int)EAcheive.LevelUpAllSkin])
+            else if (_acheivetList[i].attribute == GetAcheiveName(EAcheive.LevelUpAllSkin))
             {
                 _acheivetList[i].curAmount = 5;
 
